@@ -41,7 +41,7 @@ namespace ArmorKit
         {
             // The path is relative to the game folder, and any missing key falls back to the
             // default given with it.
-            IniAKS = ScriptSettings.Load("scripts\\HealingSystemRebuildMod.ini");
+            IniAKS = ScriptSettings.Load("scripts/HealingSystemRebuildMod.ini");
 
             MaxArmorValue = IniAKS.GetValue<float>("Options", "MaxArmorValue", 100.0f);
             // The ini key names differ from the field names, so these strings must match the file
