@@ -231,7 +231,7 @@ namespace ArmorKit
                 ShopMenu.Visible = true;
                 Main.Debug = true;
             }
-            if (Game.WasCheatStringJustEntered("hsrshpdb") && Main.Debug)
+            else if (Game.WasCheatStringJustEntered("hsrshpdb") && Main.Debug)
             {
                 Main.Debug = false;
             }

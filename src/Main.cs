@@ -411,6 +411,14 @@ namespace ArmorKit
                 }
                 if (TimerLastStand.Enabled)
                     TimerLastStand.Enabled = false;
+                Game.Player.ForcedAim = false;
+
+                // Death with no armor clears the armor tier, so the next armor seen fixes it anew.
+                if (Game.Player.Character.IsDead && Game.Player.Character.Armor == 0 && InitializeArmor)
+                {
+                    InitializeArmor = false;
+                    GetArmorTear = 0;
+                }
 
                 // With ClearInventoryAfterDeth set, both counts and both maximums are zeroed and
                 // saved on each of those ticks. initializeInventoryMax later raises a maximum back
@@ -445,6 +453,7 @@ namespace ArmorKit
                 if (Game.Player.Character.IsRagdoll)
                 {
                     Game.Player.Character.Task.ClearAll();
+                    Game.Player.ForcedAim = false;
                     LHMWritheToggle = 0;
                 }
             }
@@ -706,9 +715,9 @@ namespace ArmorKit
                 Game.Player.DisableFiringThisFrame();
             }
 
-            // With the medkit key up, this runs every frame, so the wheel stays open only while
-            // the horn is held or the key is down. Releasing both sets selectinventory back to 0.
-            if (Game.IsControlJustReleased(GTA.Control.VehicleHorn) || !(KeyAnable))
+            // The wheel stays open only while the horn is held or the key is down. Releasing both
+            // sets selectinventory back to 0.
+            if (!Game.IsControlPressed(GTA.Control.VehicleHorn) && !(KeyAnable))
             {
                 Function.Call(Hash.SET_PED_CAN_SWITCH_WEAPON, new InputArgument[]
                 {
@@ -727,17 +736,17 @@ namespace ArmorKit
                 {
 
                     new CustomSprite("scripts/HSRStuff/UI/wheel_selected.png", new Size(380, 128), ArmorBar, Color.FromArgb(150, 255, 255, 255), 180.0f, true).Draw();
-                    // Selection 1 requires a medkit in stock and torn armor, then queues action 2.
-                    if (Configuration.MedkitInventary != 0 && HealingAction == 0 && isTear)
+                    // Selection 1 requires a plate in stock and torn armor, then queues action 2.
+                    if (Configuration.ArmorInventary != 0 && HealingAction == 0 && isTear)
                         HealingAction = 2;
                     selectinventory = 0;
                 }
                 if (selectinventory == 2)
                 {
                     new CustomSprite("scripts/HSRStuff/UI/wheel_selected.png", new Size(380, 128), HealthBar, Color.FromArgb(150, 255, 255, 255), 0.0f, true).Draw();
-                    // Selection 2 requires a plate in stock and health below 200, then queues
+                    // Selection 2 requires a medkit in stock and health below 200, then queues
                     // action 1.
-                    if (Configuration.ArmorInventary != 0 && HealingAction == 0 && Game.Player.Character.Health < 200)
+                    if (Configuration.MedkitInventary != 0 && HealingAction == 0 && Game.Player.Character.Health < 200)
                         HealingAction = 1;
                     selectinventory = 0;
                 }
@@ -801,7 +810,7 @@ namespace ArmorKit
                     // it already runs.
                     if (Configuration.MedkitInventary > 0 && !Utilits.IsAnimPlay(Game.Player.Character, "amb@world_human_hang_out_street@male_c@enter", "enter"))
                     {
-                        ArmorSoundEffects(@"scripts\HSRStuff\sounds\item_plate_use\bandage_use.wav");
+                        ArmorSoundEffects(@"scripts/HSRStuff/sounds/item_plate_use/bandage_use.wav");
                         Game.Player.Character.Task.PlayAnimation("amb@world_human_hang_out_street@male_c@enter", "enter", 16f, -2f, 1000, AnimationFlags.UpperBodyOnly | AnimationFlags.AllowRotation | (AnimationFlags)0x100000, 0f);
                     }
                     if (Utilits.GetAnimTime(Game.Player.Character, "amb@world_human_hang_out_street@male_c@enter", "enter") > 0.001f)
@@ -819,7 +828,7 @@ namespace ArmorKit
                 case 2:
                     if (Configuration.ArmorInventary > 0 && !Utilits.IsAnimPlay(Game.Player.Character, "amb@world_human_hang_out_street@male_c@enter", "enter"))
                     {
-                        ArmorSoundEffects(@"scripts\HSRStuff\sounds\item_plate_use\plate_sound.wav");
+                        ArmorSoundEffects(@"scripts/HSRStuff/sounds/item_plate_use/plate_sound.wav");
                         Game.Player.Character.Task.PlayAnimation("amb@world_human_hang_out_street@male_c@enter", "enter", 16f, -2f, 1000, AnimationFlags.UpperBodyOnly | AnimationFlags.AllowRotation | (AnimationFlags)0x100000, 0f);
                     }
                     if (Utilits.GetAnimTime(Game.Player.Character, "amb@world_human_hang_out_street@male_c@enter", "enter") > 0.001f)
@@ -854,7 +863,7 @@ namespace ArmorKit
                         {
                             Game.Player.Character.Health += 20;
                         }
-                        if (Game.Player.Character.Health > 180)
+                        else if (Game.Player.Character.Health > 180)
                         {
                             Game.Player.Character.Health = 200;
                         }
@@ -1052,13 +1061,7 @@ namespace ArmorKit
 
 
             //VALIDATION
-            if (Game.Player.Character.IsDead && Game.Player.Character.Armor == 0 && InitializeArmor)
-            {
-                InitializeArmor = false;
-                GetArmorTear = 0;
-            }
-
-            else if (!InitializeArmor && Game.Player.Character.Armor != 0 && GetArmorTear == 0)
+            if (!InitializeArmor && Game.Player.Character.Armor != 0 && GetArmorTear == 0)
             {
                 // First sight of non-zero armor fixes the plate tier from the current value. Each
                 // tier is the smallest one whose upper bound holds the armor, e.g. armor 50 with

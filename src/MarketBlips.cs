@@ -70,6 +70,10 @@ namespace ArmorKit
         /// </summary>
         bool CanUseShop = false;
         /// <summary>
+        /// The player's position when CanUseShop was switched on.
+        /// </summary>
+        Vector3 LocationTxt;
+        /// <summary>
         /// Counter props come in groups of five per store: four plates in slots 1 to 4 and a health
         /// pack in slot 5. Each group is created only while the player is in the matching interior.
         /// A null field means "not spawned yet", so keep every field null after its prop is
@@ -143,8 +147,7 @@ namespace ArmorKit
         Prop LSitem5 = null;
 
         /// <summary>
-        /// Hooks the per-frame handler and fills the counter list once. The marker methods are not
-        /// called from here.
+        /// Hooks the per-frame handler, fills the counter list and places the map markers once.
         /// </summary>
         public MarketBlips()
         {
@@ -154,6 +157,8 @@ namespace ArmorKit
             AmmunationBayPlace = new List<Vector3>();
           
             AmunitionAddPlace();
+            HospitalBlips();
+            ShopsBlips();
         }
 
         /// <summary>
@@ -930,10 +935,6 @@ namespace ArmorKit
         /// </summary>
         private void AmunitionDrawMark()
         {
-            // Reset to the origin every frame. It holds the player's position only on a frame
-            // where CanUseShop was just switched on. On later frames the check below measures
-            // against the origin.
-            Vector3 LocationTxt = Vector3.Zero;
             // Props are refreshed before the prompt check, so a store's counter is stocked in the
             // same frame the player enters it.
             ShopCustomItems();
@@ -963,8 +964,7 @@ namespace ArmorKit
 
                             // This check runs for every counter point, not just the matched one.
                             // It clears CanUseShop whenever the player is more than 1 unit from
-                            // LocationTxt. When LocationTxt is still at the origin, that is almost
-                            // always true.
+                            // LocationTxt.
                             if (LocationTxt.DistanceTo2D(Game.Player.Character.Position) > 1f && CanUseShop)
                             {
 

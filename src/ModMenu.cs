@@ -65,7 +65,7 @@ namespace ArmorKit
             Configuration.IniAKS.SetValue("Options", "ClearInventoryAfterDeth", Configuration.ClearInventoryAfterDeth);
             Configuration.IniAKS.SetValue("Options", "RegenSpeedValue", Configuration.HealthSpeedRegeneration);
             Configuration.IniAKS.SetValue("Options", "MaxRegenValue", Configuration.HealthMaxLimitRegeneration);
-            Configuration.IniAKS.SetValue("Controls", "UseMedKit", Configuration.MedKitKey);
+            Configuration.IniAKS.SetValue("Controls", "Inventory", Configuration.MedKitKey);
             Configuration.IniAKS.SetValue("Controls", "UseArmorKitKey", Configuration.ArmorKitKey);
             Configuration.IniAKS.SetValue("Controls", "Enable/Disable HudControlPosition", Configuration.HudControlKey);
             Configuration.IniAKS.SetValue("Settings", "Global Volume Down", Configuration.volumeDown);
@@ -76,6 +76,7 @@ namespace ArmorKit
         {
 
             menu.Add(submenuModSetting);
+            submenuModSetting.Closed += (sender, e) => SaveSettings();
             submenuModSetting.Add(MenuMaxArmorValue);
             submenuModSetting.Add(MenuMedkitInventaryDefault);
             MenuMedkitInventaryDefault.Activated += (sender, item) =>
@@ -158,7 +159,7 @@ namespace ArmorKit
                 // the effect.
                 Configuration.volumeDown = savevalue;
                 // The sound path is relative to the game's working directory.
-                Main.ArmorSoundEffects(@"scripts\ArmorKitInventory\sounds\item_plate_use\plate_sound.wav");
+                Main.ArmorSoundEffects(@"scripts/HSRStuff/sounds/item_plate_use/plate_sound.wav");
             };
 
             submenuModSetting.Add(MenuDisableRegeneration);
@@ -193,6 +194,7 @@ namespace ArmorKit
 
 
             menu.Add(submenu);
+            menu.Add(submenupart6);
             submenupart6.Add(keysens);
             keysens.Activated += (sender, item) =>
             {
@@ -220,6 +222,7 @@ namespace ArmorKit
                 rotkeysensitivity = Math.Abs(savevalue);
                 rotkeysens.AltTitle = rotkeysensitivity.ToString();
             };
+            menu.Add(customcamera);
             customcamera.Add(submenupart8);
             customcamera.Add(submenupart10);
 
@@ -273,6 +276,7 @@ namespace ArmorKit
             submenupart10.Add(gmroty);
             submenupart10.Add(gmrotz);
 
+            menu.Add(submenupart4);
             submenupart4.Add(createprop);
             createprop.Activated += (sender, item) =>
             {
@@ -303,6 +307,7 @@ namespace ArmorKit
                 else Notification.Show("~r~Error~w~: Prop is ~r~null~r~.");
             };
 
+            submenupart4.Add(submenupart5);
             submenupart5.Add(attachprop);
             attachprop.Activated += (sender, item) =>
             {
@@ -443,7 +448,7 @@ namespace ArmorKit
             RadarToggleMenuItem.Activated += (sender, item) =>
             {
                 isRadarEnabled = !isRadarEnabled;//Toggle
-                RadarToggleMenuItem.Checked = isRadarEnabled;
+                RadarToggleMenuItem.Checked = !isRadarEnabled;
             };
             menu.Add(HideHealthArmourAbilitybarBar);
             HideHealthArmourAbilitybarBar.Activated += (sender, item) =>
@@ -515,6 +520,10 @@ namespace ArmorKit
             pool.Add(submenupart6);
             pool.Add(submenupart9);
             pool.Add(submenupart10);
+            pool.Add(customcamera);
+            pool.Add(submenupart8);
+            pool.Add(submenupart4);
+            pool.Add(submenupart5);
             #endregion
             // OnTick drives every per-frame adjuster and processes the pool.
             Tick += OnTick;
@@ -1066,6 +1075,7 @@ namespace ArmorKit
             }
 
             AttachOption();
+            CameraMenu();
             HealthHud();
             ArmorHud();
             InventoryHud();

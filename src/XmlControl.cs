@@ -454,19 +454,17 @@ namespace ArmorKit
         //Charge Hud Position
         public int[] Hud_chargePosition()
         {
-            // The array has seven slots and index 1 is never written, so it stays 0. The pairs are
-            // health 0/2, armor 3/4 and inventory 5/6; reading them as consecutive pairs mixes the
-            // values up.
-            int[] hudPostion = new int[7];
+            // The six slots hold consecutive pairs: health 0/1, armor 2/3 and inventory 4/5.
+            int[] hudPostion = new int[6];
             try
             {
                 XElement benchesElement = configXml.Element("Hud_Position");
                 hudPostion[0] = int.Parse(benchesElement.Attribute("HealthHudPosX").Value);
-                hudPostion[2] = int.Parse(benchesElement.Attribute("HealthHudPosY").Value);
-                hudPostion[3] = int.Parse(benchesElement.Attribute("ArmorHudPosX").Value);
-                hudPostion[4] = int.Parse(benchesElement.Attribute("ArmorHudPosY").Value);
-                hudPostion[5] = int.Parse(benchesElement.Attribute("InventoryHudPosX").Value);
-                hudPostion[6] = int.Parse(benchesElement.Attribute("InventoryHudPosY").Value);
+                hudPostion[1] = int.Parse(benchesElement.Attribute("HealthHudPosY").Value);
+                hudPostion[2] = int.Parse(benchesElement.Attribute("ArmorHudPosX").Value);
+                hudPostion[3] = int.Parse(benchesElement.Attribute("ArmorHudPosY").Value);
+                hudPostion[4] = int.Parse(benchesElement.Attribute("InventoryHudPosX").Value);
+                hudPostion[5] = int.Parse(benchesElement.Attribute("InventoryHudPosY").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return hudPostion;
             }

@@ -131,7 +131,7 @@ namespace GTA
             World.Peds.Where(p => p.Exists()).ToList().ForEach(p => Print("ped " + p + (p.IsDead ? " dead" : "")));
             World.Props.Where(p => p.Exists()).ToList().ForEach(p => Print("prop " + p));
             World.Pickups.Where(p => p.Exists()).ToList().ForEach(p => Print("pickup " + p.Model + " at " + p.Position));
-            World.Blips.ForEach(b => Print("blip " + b.Name + " " + b.Sprite + " at " + b.Position));
+            Print("blips " + string.Join(", ", World.Blips.GroupBy(b => b.Sprite).Select(g => g.Count() + " " + g.Key)));
             World.Cameras.ForEach(c => Print("camera at " + c.Position + " rotation " + c.Rotation + (World.RenderingCamera == c ? " rendering" : "")));
             Print("radar " + (World.RadarShown ? "shown" : "hidden") + " interior " + World.InteriorId + " cutscene " + Game.IsCutsceneActive);
         }
