@@ -280,6 +280,7 @@ namespace ArmorKit.Tests
         {
             using (var game = new Session())
             {
+                game.Edit(Ini, "Inventory = H", "");
                 string output = game.Run("cheat hsrmn", "tick", "press FrontendAccept", "tick",
                     "press FrontendDown", "tick", "press FrontendDown", "tick", "press FrontendDown", "tick", "input forty", "press FrontendAccept", "tick",
                     "input 40", "press FrontendAccept", "tick", "press FrontendDown", "tick", "press FrontendDown", "tick", "press FrontendDown", "tick", "press FrontendDown", "tick",
