@@ -250,17 +250,7 @@ namespace GTA
         public override string ToString() => string.Join(",", owned) + " in hand " + Current.Hash;
     }
 
-    public sealed class Pickup
-    {
-        bool deleted;
-
-        public Model Model { get; set; }
-        public Vector3 Position { get; set; }
-
-        public bool Exists() => !deleted;
-
-        public void Delete() => deleted = true;
-    }
+    public sealed class Pickup : Entity { }
 
     public sealed class Blip
     {

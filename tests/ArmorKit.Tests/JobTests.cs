@@ -1,19 +1,12 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
+using static ArmorKit.Tests.Session;
 
 namespace ArmorKit.Tests
 {
     /// <summary>One short test a job of the design, driven from the example as a user types it.</summary>
     public class JobTests
     {
-        const string Xml = "TELMELINInventory.xml";
-        const string Ini = "HealingSystemRebuildMod.ini";
-        const string Franklin = "<Franklin_Inventory value0=\"0\" value1=\"0\" />";
-        const string FranklinMax = "<Franklin_InventoryMax MedkitMax=\"2\" ArmorMax=\"2\" />";
-
-        static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
-
         [Fact]
         public void Start_LoadsSettingsAndTheCharactersSavedInventory()
         {

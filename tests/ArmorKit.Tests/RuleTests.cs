@@ -1,17 +1,12 @@
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
+using static ArmorKit.Tests.Session;
 
 namespace ArmorKit.Tests
 {
     /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
     public class RuleTests
     {
-        const string Xml = "TELMELINInventory.xml";
-        const string Ini = "HealingSystemRebuildMod.ini";
-        const string Franklin = "<Franklin_Inventory value0=\"0\" value1=\"0\" />";
-        const string FranklinMax = "<Franklin_InventoryMax MedkitMax=\"2\" ArmorMax=\"2\" />";
-
         static string[] Shop(params string[] commands) => new[] { "cheat hsrshpdb", "tick 2" }.Concat(commands).Concat(new[] { "world" }).ToArray();
 
         static string[] Pick(int item) => Enumerable.Repeat(new[] { "press FrontendDown", "tick" }, item).SelectMany(c => c).Concat(new[] { "press FrontendAccept", "tick" }).ToArray();
@@ -25,7 +20,7 @@ namespace ArmorKit.Tests
                 Assert.Contains("ticker: ~r~Not enough money~w~", output);
                 game.Edit(Xml, Franklin, "<Franklin_Inventory value0=\"2\" value1=\"0\" />");
                 output = game.Run(Shop("set Player.Money 1000", "press FrontendAccept", "tick", "set Player.Money 0", "press FrontendAccept", "tick"));
-                Assert.Equal(2, Regex.Matches(output, "ticker: ~r~You have Maximum Medkits~w~").Count);
+                Assert.Equal(2, Count(output, "ticker: ~r~You have Maximum Medkits~w~"));
                 Assert.Contains("<Franklin_Inventory value0=\"2\" value1=\"0\" />", game.Read(Xml));
             }
         }

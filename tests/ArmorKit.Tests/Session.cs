@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace ArmorKit.Tests
@@ -12,6 +13,10 @@ namespace ArmorKit.Tests
     /// </summary>
     internal sealed class Session : IDisposable
     {
+        public const string Xml = "TELMELINInventory.xml";
+        public const string Ini = "HealingSystemRebuildMod.ini";
+        public const string Franklin = "<Franklin_Inventory value0=\"0\" value1=\"0\" />";
+        public const string FranklinMax = "<Franklin_InventoryMax MedkitMax=\"2\" ArmorMax=\"2\" />";
         static readonly string bin = AppDomain.CurrentDomain.BaseDirectory;
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "armorkit-" + Guid.NewGuid().ToString("N"));
 
@@ -66,6 +71,8 @@ namespace ArmorKit.Tests
         /// <summary>Opens the wheel with the medkit key, picks a half (SelectPrevWeapon: health, SelectNextWeapon: armour), uses it and lets the action finish.</summary>
         public static string[] Use(string half) =>
             new[] { "key H down", "hold " + half, "tick", "release " + half, "press Attack", "tick", "key H up", "tick", "world", "tick 40" };
+
+        public static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
         /// <summary>What the last "screen" command printed.</summary>
         public static string LastScreen(string output) => output.Substring(output.LastIndexOf("screen:"));
