@@ -88,7 +88,7 @@ namespace GTA
         public float MaxHealthFloat { get; set; } = 200f;
         public float ArmorFloat { get; set; }
         public int Armor { get => (int)ArmorFloat; set => ArmorFloat = value; }
-        public bool IsDead => HealthFloat <= 0f;
+        public bool IsDead { get => HealthFloat <= 0f; set => HealthFloat = value ? 0f : MaxHealthFloat; }
         public bool IsAlive => !IsDead;
         public bool IsHuman { get; set; } = true;
         public bool IsPlayer { get; set; }
