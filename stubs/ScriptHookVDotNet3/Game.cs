@@ -208,7 +208,6 @@ namespace GTA
         HeavyPistol = -771403250,
         MicroSMG = 324215364,
         CarbineRifle = -2084633992,
-        AssaultRifle = -1074790547,
     }
 
     public enum WeaponGroup

@@ -210,7 +210,7 @@ namespace GTA
         public WeaponGroup Group =>
             Hash == WeaponHash.Unarmed ? WeaponGroup.Unarmed :
             Hash == WeaponHash.MicroSMG ? WeaponGroup.SMG :
-            Hash == WeaponHash.CarbineRifle || Hash == WeaponHash.AssaultRifle ? WeaponGroup.AssaultRifle : WeaponGroup.Pistol;
+            Hash == WeaponHash.CarbineRifle ? WeaponGroup.AssaultRifle : WeaponGroup.Pistol;
     }
 
     public sealed class WeaponCollection
