@@ -147,7 +147,7 @@ namespace GTA
 
         internal float AnimTime(string dictionary, string name) => IsPlayingAnim(dictionary, name) ? (Game.GameTime - animStart) / (float)animDuration : 0f;
 
-        public string Anim => animDictionary == null || Game.GameTime >= animStart + animDuration ? "none" : animDictionary + "/" + animName + " " + AnimTime(animDictionary, animName).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+        public string Anim => !IsPlayingAnim(animDictionary, animName) ? "none" : animDictionary + "/" + animName + " " + AnimTime(animDictionary, animName).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public class EntityBone
