@@ -923,6 +923,36 @@ namespace ArmorKit
                     CFitem5 = null;
                 }
 
+                if (LSitem != null && LSitem.Exists())
+                {
+                    LSitem.Delete();
+                    LSitem = null;
+                }
+
+                if (LSitem2 != null && LSitem2.Exists())
+                {
+                    LSitem2.Delete();
+                    LSitem2 = null;
+                }
+
+                if (LSitem3 != null && LSitem3.Exists())
+                {
+                    LSitem3.Delete();
+                    LSitem3 = null;
+                }
+
+                if (LSitem4 != null && LSitem4.Exists())
+                {
+                    LSitem4.Delete();
+                    LSitem4 = null;
+                }
+
+                if (LSitem5 != null && LSitem5.Exists())
+                {
+                    LSitem5.Delete();
+                    LSitem5 = null;
+                }
+
             }
 
 

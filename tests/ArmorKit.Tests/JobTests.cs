@@ -217,11 +217,17 @@ namespace ArmorKit.Tests
         {
             using (var game = new Session())
             {
-                string output = game.Run("set InteriorId 94978", "tick", "world", "set InteriorId 0", "tick", "world");
-                string inside = output.Substring(0, output.LastIndexOf("\nplayer "));
-                Assert.Equal(4, Count(inside, "prop armorplate1 at 169"));
-                Assert.Equal(1, Count(inside, "prop prop_ld_health_pack at 1695.57,3753.52,34.71"));
-                Assert.DoesNotContain("prop ", output.Substring(output.LastIndexOf("\nplayer ")));
+                int[] stores = { 94978, 37122, 62978, 30722, 35586, 29698, 59138, 34818, 115458, 48130, 80386 };
+                string output = game.Run(stores.SelectMany(id => new[] { "set InteriorId " + id, "tick", "world", "set InteriorId 0", "tick", "world" }).ToArray());
+                string[] worlds = output.Split(new[] { "\nplayer " }, System.StringSplitOptions.None);
+                Assert.Equal(4, Count(worlds[1], "prop armorplate1 at 169"));
+                Assert.Equal(1, Count(worlds[1], "prop prop_ld_health_pack at 1695.57,3753.52,34.71"));
+                for (int i = 0; i < stores.Length; i++)
+                {
+                    Assert.Equal(4, Count(worlds[2 * i + 1], "prop armorplate1 at "));
+                    Assert.Equal(1, Count(worlds[2 * i + 1], "prop prop_ld_health_pack at "));
+                    Assert.DoesNotContain("prop ", worlds[2 * i + 2]);
+                }
             }
         }
 
