@@ -132,9 +132,11 @@ namespace GTA
             return added;
         }
 
+        static string[] Entry(List<string[]> entries, string name) => entries.FirstOrDefault(e => string.Equals(e[0], name, StringComparison.OrdinalIgnoreCase));
+
         public T GetValue<T>(string section, string name, T defaultValue)
         {
-            string[] entry = Section(section).FirstOrDefault(e => string.Equals(e[0], name, StringComparison.OrdinalIgnoreCase));
+            string[] entry = Entry(Section(section), name);
             try
             {
                 if (entry != null)
@@ -149,7 +151,7 @@ namespace GTA
         {
             string text = value is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : value.ToString();
             List<string[]> entries = Section(section);
-            string[] entry = entries.FirstOrDefault(e => string.Equals(e[0], name, StringComparison.OrdinalIgnoreCase));
+            string[] entry = Entry(entries, name);
             if (entry != null)
                 entry[1] = text;
             else

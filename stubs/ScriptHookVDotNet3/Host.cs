@@ -29,10 +29,7 @@ namespace GTA
             Game.JustReleased.Clear();
             Game.Cheats.Clear();
             foreach (Control control in pressedOnce)
-            {
-                Game.Held.Remove(control);
-                Game.JustReleased.Add(control);
-            }
+                Release(control);
             pressedOnce.Clear();
         }
 
@@ -49,10 +46,7 @@ namespace GTA
                     case "set": Set(words[1], rest.Substring(words[1].Length).Trim()); break;
                     case "hold": Hold(Parse<Control>(words[1])); break;
                     case "press": pressedOnce.Add(Hold(Parse<Control>(words[1]))); break;
-                    case "release":
-                        Game.Held.Remove(Parse<Control>(words[1]));
-                        Game.JustReleased.Add(Parse<Control>(words[1]));
-                        break;
+                    case "release": Release(Parse<Control>(words[1])); break;
                     case "cheat": Game.Cheats.Add(rest); break;
                     case "input": Game.UserInputs.Enqueue(rest); break;
                     case "ped":
@@ -91,6 +85,12 @@ namespace GTA
             if (Game.Held.Add(control))
                 Game.JustPressed.Add(control);
             return control;
+        }
+
+        static void Release(Control control)
+        {
+            Game.Held.Remove(control);
+            Game.JustReleased.Add(control);
         }
 
         static T Parse<T>(string name) => (T)Enum.Parse(typeof(T), name, true);

@@ -234,7 +234,7 @@ namespace GTA
 
         public void Give(WeaponHash hash)
         {
-            if (!owned.Contains(hash))
+            if (!HasWeapon(hash))
                 owned.Add(hash);
         }
 
