@@ -128,7 +128,7 @@ namespace ArmorKit.Tests
             {
                 string output = game.Run("set Player.RemainingSprintStamina 95", "set Player.Character.IsRunning true", "tick", "world",
                     "set Player.RemainingSprintStamina 99", "tick", "world", "set Player.RemainingSprintStamina 20", "tick 61", "world");
-                string[] players = output.Split('\n').Where(line => line.StartsWith("player")).ToArray();
+                string[] players = Lines(output, "player");
                 Assert.Contains("speech generic_out_of_my_way", players[0]);
                 Assert.Contains("ragdoll True speech none", players[1]);
                 Assert.Contains("ragdoll False speech get_up_from_fall", players[2]);
@@ -219,7 +219,7 @@ namespace ArmorKit.Tests
             {
                 int[] stores = { 94978, 37122, 62978, 30722, 35586, 29698, 59138, 34818, 115458, 48130, 80386 };
                 string output = game.Run(stores.SelectMany(id => new[] { "set InteriorId " + id, "tick", "world", "set InteriorId 0", "tick", "world" }).ToArray());
-                string[] worlds = output.Split(new[] { "\nplayer " }, System.StringSplitOptions.None);
+                string[] worlds = Worlds(output);
                 Assert.Equal(4, Count(worlds[1], "prop armorplate1 at 169"));
                 Assert.Equal(1, Count(worlds[1], "prop prop_ld_health_pack at 1695.57,3753.52,34.71"));
                 for (int i = 0; i < stores.Length; i++)
@@ -344,7 +344,7 @@ namespace ArmorKit.Tests
                     "press FrontendDown", "tick", "press FrontendAccept", "tick", "press FrontendAccept", "tick", "press FrontendDown", "tick", "press FrontendDown", "tick",
                     "hold ScaledLookRightOnly", "tick 10", "release ScaledLookRightOnly", "tick", "world", "set Player.Character.IsSprinting true", "tick 2", "world",
                     "press FrontendUp", "tick", "press FrontendAccept", "tick", "world");
-                string[] worlds = output.Split(new[] { "\nplayer " }, System.StringSplitOptions.None);
+                string[] worlds = Worlds(output);
                 Assert.Contains("camera at 0.1,0,0 rotation 0,0,0 rendering", worlds[1]);
                 Assert.Contains("camera at 0.1,-3,1 rotation 0,0,0 rendering", worlds[2]);
                 Assert.DoesNotContain("camera", worlds[3]);
@@ -364,7 +364,7 @@ namespace ArmorKit.Tests
                     "press ScaledLookRightOnly", "tick 2", "screen", "world", "press FrontendCancel", "tick", "press FrontendUp", "tick", "press FrontendAccept", "tick", "world");
                 Assert.Contains("notification: ~r~Error~w~: Input is ~r~empty~r~ try again .", output);
                 Assert.Contains("notification: ~r~Error~w~: Wrong prop ~r~Name~r~ try again .", output);
-                string[] worlds = output.Split(new[] { "\nplayer " }, System.StringSplitOptions.None);
+                string[] worlds = Worlds(output);
                 Assert.Contains("prop prop_tool_box_04 at 2,0,0 rotation 0,0,0\n", worlds[1]);
                 Assert.Contains("prop prop_tool_box_04 at 0,0,0 rotation 0,0,0 attached to player_one SkelRoot offset 0,0,0", worlds[2]);
                 Assert.Contains("prop prop_tool_box_04 at 0,0,0 rotation 0,0,0\n", worlds[3]);

@@ -60,7 +60,7 @@ namespace ArmorKit.Tests
                 game.Edit(Xml, Franklin, "<Franklin_Inventory value0=\"2\" value1=\"0\" />");
                 string output = game.Run(new[] { "set Player.Character.Health 170" }.Concat(Session.Use("SelectPrevWeapon")).Concat(new[] { "world" })
                     .Concat(Session.Use("SelectPrevWeapon")).Concat(new[] { "world" }).ToArray());
-                string[] players = output.Split('\n').Where(line => line.StartsWith("player")).ToArray();
+                string[] players = Lines(output, "player");
                 Assert.Contains("health 190/200", players[players.Length - 3]);
                 Assert.Contains("health 200/200", players.Last());
             }
@@ -74,7 +74,7 @@ namespace ArmorKit.Tests
                 game.Edit(Xml, Franklin, "<Franklin_Inventory value0=\"0\" value1=\"1\" />");
                 string output = game.Run(new[] { "set Player.Character.Health 150", "set Player.Character.Armor 60", "tick", "set Player.Character.Armor 25" }
                     .Concat(Session.Use("SelectPrevWeapon")).Concat(Session.Use("SelectNextWeapon")).Concat(new[] { "world" }).ToArray());
-                string[] players = output.Split('\n').Where(line => line.StartsWith("player")).ToArray();
+                string[] players = Lines(output, "player");
                 Assert.Contains("health 150/200 armor 25 ", players[0]);
                 Assert.Contains("anim none", players[0]);
                 Assert.Contains("armor 40 ", players.Last());

@@ -77,9 +77,15 @@ namespace ArmorKit.Tests
         /// <summary>What the last "screen" command printed.</summary>
         public static string LastScreen(string output) => output.Substring(output.LastIndexOf("screen:"));
 
+        /// <summary>The printed lines that start with the prefix, in order.</summary>
+        public static string[] Lines(string output, string prefix) =>
+            output.Split('\n').Select(line => line.Trim()).Where(line => line.StartsWith(prefix)).ToArray();
+
         /// <summary>The last printed line that starts with the prefix.</summary>
-        public static string Last(string output, string prefix) =>
-            output.Split('\n').Select(line => line.Trim()).LastOrDefault(line => line.StartsWith(prefix)) ?? "";
+        public static string Last(string output, string prefix) => Lines(output, prefix).LastOrDefault() ?? "";
+
+        /// <summary>The output cut at the player line of each "world" command; [0] is what came before the first.</summary>
+        public static string[] Worlds(string output) => output.Split(new[] { "\nplayer " }, StringSplitOptions.None);
 
         public void Dispose()
         {
