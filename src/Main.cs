@@ -1045,6 +1045,10 @@ namespace ArmorKit
                                 HealingAction = 0;
                             }
                         }
+                        // Armor already at the top of the earned tier, e.g. raised by a pickup while
+                        // the clip played, ends the step with no plate spent.
+                        else
+                            HealingAction = 0;
                     }
                     break;
             }

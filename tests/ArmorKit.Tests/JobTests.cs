@@ -87,6 +87,12 @@ namespace ArmorKit.Tests
                 Assert.Contains("prop armorplate1", output);
                 Assert.Contains("armor 40 ", Session.Last(output, "player"));
                 Assert.Contains("<Franklin_Inventory value0=\"0\" value1=\"0\" />", game.Read(Xml));
+                // Armour that reaches the top of the tier while the plate goes on spends no plate, and the next item use still works.
+                game.Edit(Xml, "<Franklin_Inventory value0=\"0\" value1=\"0\" />", "<Franklin_Inventory value0=\"1\" value1=\"1\" />");
+                output = game.Run(new[] { "set Player.Character.Health 150", "set Player.Character.Armor 90", "tick", "set Player.Character.Armor 50", "key H down", "hold SelectNextWeapon", "tick",
+                    "release SelectNextWeapon", "press Attack", "tick 3", "set Player.Character.Armor 100", "key H up", "tick 40" }.Concat(Session.Use("SelectPrevWeapon")).Concat(new[] { "world" }).ToArray());
+                Assert.Contains("health 170/200 armor 100 ", Session.Last(output, "player"));
+                Assert.Contains("<Franklin_Inventory value0=\"0\" value1=\"1\" />", game.Read(Xml));
             }
         }
 
