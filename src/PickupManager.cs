@@ -179,9 +179,11 @@ namespace ArmorKit
             Vector3 prop_rotation = enemyped.Rotation;
 
             Model propmodel = new Model(type);
-            while (!propmodel.Request(1000))
+            // A model that does not load within the timeout, such as a custom plate that is not
+            // installed, drops nothing.
+            if (!propmodel.Request(1000))
             {
-                Script.Wait(0);
+                return;
             }
 
             // Random placement: some plates rest on objects, the others stand upright on the

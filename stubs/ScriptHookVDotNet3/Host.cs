@@ -49,6 +49,7 @@ namespace GTA
                     case "release": Release(Parse<Control>(words[1])); break;
                     case "cheat": Game.Cheats.Add(rest); break;
                     case "input": Game.UserInputs.Enqueue(rest); break;
+                    case "missing": World.KnownModels.Remove(rest); break;
                     case "ped":
                         var ped = new Ped(new Model("a_m_y_business_01"), new Vector3(Number(words[1]), Number(words[2]), Number(words[3])));
                         if (words.Length > 4 && words[4] == "dead")

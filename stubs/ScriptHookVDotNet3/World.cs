@@ -275,7 +275,7 @@ namespace GTA
     public static class World
     {
         /// <summary>The model names that Model.Request finds.</summary>
-        public static readonly string[] KnownModels = { "player_zero", "player_one", "player_two", "a_m_y_business_01", "prop_ld_health_pack", "armorplate1", "v_ilev_tt_plate01", "prop_tool_box_04", "prop_cs_burger_01" };
+        public static readonly List<string> KnownModels = new List<string> { "player_zero", "player_one", "player_two", "a_m_y_business_01", "prop_ld_health_pack", "armorplate1", "v_ilev_tt_plate01", "prop_tool_box_04", "prop_cs_burger_01" };
         public static readonly List<Ped> Peds = new List<Ped>();
         public static readonly List<Prop> Props = new List<Prop>();
         public static readonly List<Pickup> Pickups = new List<Pickup>();

@@ -215,6 +215,10 @@ namespace ArmorKit.Tests
                 Assert.True(screens[2].Contains("text \"1/2\" at 655,314") ^ screens[2].Contains("text \"1/2\" at 495,314"));
                 string after = output.Substring(output.LastIndexOf("\nplayer "));
                 Assert.Equal(1, Count(after, "prop prop_ld_health_pack") + Count(after, "prop armorplate1"));
+                // A plate model the game lacks drops no plate, and the scripts go on.
+                output = game.Run(new[] { "missing armorplate1" }.Concat(Enumerable.Range(1, 12).Select(x => "ped " + x + " 0 0 dead")).Concat(new[] { "tick 2", "world" }).ToArray());
+                Assert.DoesNotContain("prop armorplate1", output);
+                Assert.Contains("prop prop_ld_health_pack", output);
             }
         }
 
