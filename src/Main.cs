@@ -1999,7 +1999,7 @@ namespace ArmorKit
         /// <summary>
         /// Plays a wav from disk at a volume scaled by camera mode: volumeDown * 40 / 100 in first
         /// person and volumeDown * 10 / 100 otherwise. The reader, channel and output are held in
-        /// static fields that each call overwrites.
+        /// static fields that each call overwrites, and released when their playback stops.
         /// </summary>
         public static void ArmorSoundEffects(string fileLoc)
         {
@@ -2012,9 +2012,11 @@ namespace ArmorKit
                 Main.DSODown = new DirectSoundOut();
                 Main.DSODown.Init(wavechanDown);
                 Main.wavechanDown.Volume = Configuration.volumeDown * soundScalling / 100f;
+                // Disposing the channel also closes the reader and its file.
+                DirectSoundOut output = Main.DSODown;
+                WaveChannel32 channel = Main.wavechanDown;
+                Main.DSODown.PlaybackStopped += (sender, e) => { output.Dispose(); channel.Dispose(); };
                 Main.DSODown.Play();
-                // The output is disposed right after Play is called.
-                Main.DSODown.Dispose();
             }
             else
             {
