@@ -777,15 +777,15 @@ namespace ArmorKit
 
                     case 2:
                         // Vector3.Lerp here blends from the walking position to the running one.
-                        // The factor is elapsed milliseconds / 10000 * 10, which is elapsed
-                        // seconds; for example, 1500 ms gives 1.5.
-                        var cs = Vector3.Lerp(stop, run, (Environment.TickCount - lerpTime) / 10000f * 10f);
+                        // The factor is elapsed seconds scaled by Game.TimeScale over the 3 the
+                        // blend lasts, so it runs from 0 to 1; for example, 1500 ms gives 0.5.
+                        var cs = Vector3.Lerp(stop, run, (Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale / 3f);
                         cam.Position = cs;
                         // The blend ends once elapsed seconds scaled by Game.TimeScale reach 3. At
                         // a time scale of 0.5, that takes 6 real seconds.
                         if ((Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale >= 3f)
                         {
-                            cam.Position = Game.Player.Character.GetOffsetPosition(cs);
+                            cam.Position = Game.Player.Character.GetOffsetPosition(new Vector3(gcposx, gcposy, gcposz));
                             lerpTime = Environment.TickCount;
                             // Once the blend is done, the camera stays in state 4 and follows the
                             // player until sprinting and running both stop.
@@ -796,11 +796,11 @@ namespace ArmorKit
                     case 3:
                         // This is the reverse blend, from the running position back to the walking
                         // one. It uses the same seconds-based factor as state 2.
-                        var ct = Vector3.Lerp(run, stop, (Environment.TickCount - lerpTime) / 10000f * 10f);
+                        var ct = Vector3.Lerp(run, stop, (Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale / 3f);
                         cam.Position = ct;
                         if ((Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale >= 3f)
                         {
-                            cam.Position = Game.Player.Character.GetOffsetPosition(ct);
+                            cam.Position = Game.Player.Character.GetOffsetPosition(new Vector3(gcposx, gcposy, gcposz));
                             lerpTime = Environment.TickCount;
                             // The camera returns to state 0, so the next sprint can start a new
                             // walk-to-run blend.
