@@ -1748,20 +1748,21 @@ namespace ArmorKit
         public void initializeInventory()
         {
             int[] chargeinventory = xml.chargeInventory();
+            int[] chargeinventoryMax = xml.chargeInventoryMax();
 
-            // For other models the count is capped against the Configuration maximum currently in
-            // memory. initializeInventoryAll loads the count first and the maximum afterwards.
-            if (chargeinventory[0] > Configuration.MedkitInventaryMax)
+            // For other models the count is capped against their own stored maximum, as for the
+            // three main characters.
+            if (chargeinventory[0] > chargeinventoryMax[0])
             {
-                Configuration.MedkitInventary = Configuration.MedkitInventaryMax;
+                Configuration.MedkitInventary = chargeinventoryMax[0];
             }
             else
             {
                 Configuration.MedkitInventary = chargeinventory[0];
             }
-            if (chargeinventory[1] > Configuration.ArmorInventaryMax)
+            if (chargeinventory[1] > chargeinventoryMax[1])
             {
-                Configuration.ArmorInventary = Configuration.ArmorInventaryMax;
+                Configuration.ArmorInventary = chargeinventoryMax[1];
             }
             else
             {
@@ -1905,8 +1906,8 @@ namespace ArmorKit
 			{
 				Configuration.ArmorPlateDropChance = 1;
 			}
-			// Custom props, disabled regeneration and slow regeneration are all set from the same
-			// field, array[6].
+			// Custom props, disabled regeneration and slow regeneration are set from array[6],
+			// array[8] and array[9].
 			if(array[6] == 1)
 			{
 				Configuration.CustomPropEnable = true;
@@ -1918,7 +1919,7 @@ namespace ArmorKit
 
 
 
-			if (array[6] == 1)
+			if (array[8] == 1)
 			{
 				Configuration.DisableRegeneration = true;
 			}
@@ -1927,7 +1928,7 @@ namespace ArmorKit
 				Configuration.DisableRegeneration = false;
 			}
 
-			if (array[6] == 1)
+			if (array[9] == 1)
 			{
 				Configuration.EnableSlowRegeneration = true;
 			}

@@ -158,6 +158,7 @@ namespace ArmorKit
                 // After the new volume is set, a plate sound plays at once so the user can hear
                 // the effect.
                 Configuration.volumeDown = savevalue;
+                MenuVolumeEffect.AltTitle = Configuration.volumeDown.ToString();
                 // The sound path is relative to the game's working directory.
                 Main.ArmorSoundEffects(@"scripts/HSRStuff/sounds/item_plate_use/plate_sound.wav");
             };
@@ -291,6 +292,9 @@ namespace ArmorKit
                 // leads to the error notification instead of a prop.
                 if (new Model(input).Request(1000))
                 {
+                    // Only one prop is held, so one made before is deleted first.
+                    if (prop != null && prop.Exists())
+                        prop.Delete();
                     // The prop is placed 2 units to the player's right so it does not spawn inside
                     // the character.
                     prop = World.CreateProp(input, Game.Player.Character.Position + Game.Player.Character.RightVector * 2, true, true);//create prop
@@ -303,6 +307,7 @@ namespace ArmorKit
                 if (prop != null && prop.Exists())
                 {
                     prop.Delete();
+                    prop = null;
                 }
                 else Notification.Show("~r~Error~w~: Prop is ~r~null~r~.");
             };
@@ -1002,13 +1007,13 @@ namespace ArmorKit
                     // moves exactly one order.
                     if (Game.IsControlJustPressed(Control.ScaledLookRightOnly))
                     {
-                        rrotorder += 1;
+                        rrotorder = Math.Min(rrotorder + 1, 5);
                         if (prop != null)//attaching
                             prop.AttachTo(GTA.Game.Player.Character.Bones[(Bone)boneindex], new Vector3(pposx, pposy, pposz), new Vector3(rrotx, rroty, rrotz), true, false, false, false, (EulerRotationOrder)rrotorder, true, false);
                     }
                     else if (Game.IsControlJustPressed(Control.ScaledLookLeftOnly))
                     {
-                        rrotorder -= 1;
+                        rrotorder = Math.Max(rrotorder - 1, 0);
                         if (prop != null)//attaching
                             prop.AttachTo(GTA.Game.Player.Character.Bones[(Bone)boneindex], new Vector3(pposx, pposy, pposz), new Vector3(rrotx, rroty, rrotz), true, false, false, false, (EulerRotationOrder)rrotorder, true, false);
                     }
@@ -1033,7 +1038,7 @@ namespace ArmorKit
             // rotation items can repeat at different rates.
             if (submenupart5.Visible)
             {
-                int waitval = (submenupart5.SelectedItem == rotx || submenupart5.SelectedItem == roty || submenupart5.SelectedItem == rotz) ? keysensitivity : rotkeysensitivity;
+                int waitval = (submenupart5.SelectedItem == rotx || submenupart5.SelectedItem == roty || submenupart5.SelectedItem == rotz) ? rotkeysensitivity : keysensitivity;
                 SmoothTransitionTimer(waitval);
             }
             // The sensitivity items adjust themselves with the same gated left/right stepping they
@@ -1144,11 +1149,11 @@ namespace ArmorKit
                     ahpy.SelectedItem = Main.acorrectionY;
                     if (Game.IsControlPressed(Control.ScaledLookLeftOnly) && !bwaiter.Enabled)
                     {
-                        Main.acorrectionY += 1;
+                        Main.acorrectionY -= 1;
                     }
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
                     {
-                        Main.acorrectionY -= 1;
+                        Main.acorrectionY += 1;
                     }
                 }
             }
