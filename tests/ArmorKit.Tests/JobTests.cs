@@ -53,7 +53,7 @@ namespace ArmorKit.Tests
             {
                 string output = game.Run("key H down", "hold SelectNextWeapon", "tick", "screen", "release SelectNextWeapon", "key H up", "tick 2", "screen",
                     "hold VehicleHorn", "hold SelectPrevWeapon", "tick", "screen");
-                string[] screens = output.Split(new[] { "screen:" }, System.StringSplitOptions.None);
+                string[] screens = Session.Screens(output);
                 Assert.Contains("wheel_current.png size 380x128 at 640,291 color 250,255,255,255 rotation 180", screens[1]);
                 Assert.Contains("text \"0/2\" at 655,314", screens[1]);
                 Assert.DoesNotContain("wheel_part.png", screens[2]);
@@ -103,7 +103,7 @@ namespace ArmorKit.Tests
             {
                 string output = game.Run("set Player.Character.Armor 30", "tick 2", "screen", "set Player.Character.Armor 70", "tick", "set Player.Character.Armor 10", "tick", "screen",
                     "set Player.Character.Armor 0", "set Player.Character.Health 0", "tick", "set Player.Character.Health 200", "set Player.Character.Armor 10", "tick 2", "screen");
-                string[] screens = output.Split(new[] { "screen:" }, System.StringSplitOptions.None);
+                string[] screens = Session.Screens(output);
                 Assert.Equal(2, Count(screens[1], "warehouse-button-bg"));
                 Assert.Equal(4, Count(screens[2], "warehouse-button-bg"));
                 Assert.Equal(1, Count(screens[3], "warehouse-button-bg"));
@@ -190,7 +190,7 @@ namespace ArmorKit.Tests
                 game.Edit(Xml, "<TELMELINInventory value0=\"0\"", "<TELMELINInventory value0=\"2\"");
                 string output = game.Run("tick", "screen", "set Player.Character.Model player_zero", "tick 2", "screen", "set Player.Character.Model player_two", "tick 2", "screen",
                     "set Player.Character.Model a_m_y_business_01", "tick 2", "screen", "set Player.Character.Model player_one", "tick 2", "screen");
-                string[] screens = output.Split(new[] { "screen:" }, System.StringSplitOptions.None);
+                string[] screens = Session.Screens(output);
                 Assert.Contains("text \"1/2\" at 183,545", screens[1]);
                 Assert.Contains("text \"2/2\" at 183,545", screens[2]);
                 Assert.Contains("text \"3/6\" at 183,545", screens[3]);
@@ -209,7 +209,7 @@ namespace ArmorKit.Tests
                     "set Player.Character.Position 5,0,0", "tick 2", "screen", "set Player.Character.Position -30,0,0", "tick", "world");
                 string before = output.Substring(0, output.IndexOf("screen:"));
                 Assert.Equal(2, Count(before, "prop prop_ld_health_pack") + Count(before, "prop armorplate1"));
-                string[] screens = output.Split(new[] { "screen:" }, System.StringSplitOptions.None);
+                string[] screens = Session.Screens(output);
                 Assert.Contains("text \"0/2\" at 655,314", screens[1]);
                 Assert.Contains("text \"0/2\" at 495,314", screens[1]);
                 Assert.True(screens[2].Contains("text \"1/2\" at 655,314") ^ screens[2].Contains("text \"1/2\" at 495,314"));
@@ -249,7 +249,7 @@ namespace ArmorKit.Tests
                 string output = game.Run("set InteriorId 94978", "set Player.Character.Position 1696.2,3753.99,34.71", "tick", "press Context", "tick 5", "screen",
                     "press Context", "tick 2", "screen", "press Context", "tick 2", "set Player.Character.Position 1690,3750,34.71", "tick 2", "screen");
                 Assert.Contains("help: Press Context to by items", output);
-                string[] screens = output.Split(new[] { "screen:" }, System.StringSplitOptions.None);
+                string[] screens = Session.Screens(output);
                 Assert.Contains("menu  / Extra items", screens[1]);
                 Assert.DoesNotContain("Extra items", screens[2]);
                 Assert.DoesNotContain("Extra items", screens[3]);
@@ -276,7 +276,7 @@ namespace ArmorKit.Tests
             using (var game = new Session())
             {
                 string output = game.Run("cheat hsrshpdb", "tick 10", "screen", "cheat hsrshpdb", "tick 2", "screen", "cheat hsrshpdb", "tick 5", "screen", "cheat hsrdb", "tick 2", "screen");
-                string[] screens = output.Split(new[] { "screen:" }, System.StringSplitOptions.None);
+                string[] screens = Session.Screens(output);
                 Assert.Contains("Extra items", screens[1]);
                 Assert.DoesNotContain("Extra items", screens[2]);
                 Assert.Contains("Extra items", screens[3]);
@@ -297,7 +297,7 @@ namespace ArmorKit.Tests
                     "press FrontendCancel", "tick", "press FrontendUp", "tick", "press FrontendAccept", "tick", "tick", "screen", "calls");
                 Assert.Contains("notification: ~r~Error~w~: string is invalid.", output);
                 Assert.DoesNotContain("sound.wav is not found!", output);
-                string settings = output.Split(new[] { "screen:" }, System.StringSplitOptions.None)[1];
+                string settings = Session.Screens(output)[1];
                 Assert.Contains("DropChance  40", settings);
                 Assert.Contains("DisableRegeneration  [x]", settings);
                 string ini = game.Read(Ini);
@@ -340,7 +340,7 @@ namespace ArmorKit.Tests
             {
                 string output = game.Run("cheat hsrmn", "tick", "press FrontendDown", "tick", "press FrontendDown", "tick", "press FrontendAccept", "tick",
                     "input -30", "press FrontendAccept", "tick 2", "screen", "hold ScaledLookRightOnly", "tick 10", "release ScaledLookRightOnly", "tick 2", "screen");
-                Assert.Contains("> Key sensivity  30", output.Split(new[] { "screen:" }, System.StringSplitOptions.None)[1]);
+                Assert.Contains("> Key sensivity  30", Session.Screens(output)[1]);
                 Assert.Matches("> Key sensivity  3[1-9]", Session.LastScreen(output));
             }
         }

@@ -87,6 +87,9 @@ namespace ArmorKit.Tests
         /// <summary>The output cut at the player line of each "world" command; [0] is what came before the first.</summary>
         public static string[] Worlds(string output) => output.Split(new[] { "\nplayer " }, StringSplitOptions.None);
 
+        /// <summary>The output cut at each "screen" command; [0] is what came before the first.</summary>
+        public static string[] Screens(string output) => output.Split(new[] { "screen:" }, StringSplitOptions.None);
+
         public void Dispose()
         {
             try
