@@ -194,9 +194,9 @@ namespace ArmorKit
             };
 
 
-            menu.Add(submenu);
-            menu.Add(submenupart6);
-            submenupart6.Add(keysens);
+            menu.Add(submenuHudSetting);
+            menu.Add(submenuMenuSetting);
+            submenuMenuSetting.Add(keysens);
             keysens.Activated += (sender, item) =>
             {
                 if (!Int32.TryParse(Game.GetUserInput(string.Empty), NumberStyles.Any, CultureInfo.InvariantCulture, out int savevalue))
@@ -210,7 +210,7 @@ namespace ArmorKit
                 keysensitivity = Math.Abs(savevalue);
                 keysens.AltTitle = keysensitivity.ToString();
             };
-            submenupart6.Add(rotkeysens);
+            submenuMenuSetting.Add(rotkeysens);
 
             rotkeysens.Activated += (sender, item) =>
             {
@@ -224,24 +224,24 @@ namespace ArmorKit
                 rotkeysens.AltTitle = rotkeysensitivity.ToString();
             };
             menu.Add(customcamera);
-            customcamera.Add(submenupart8);
-            customcamera.Add(submenupart10);
+            customcamera.Add(submenuAttachCamera);
+            customcamera.Add(submenuGameplayCamera);
 
-            submenupart8.Add(submenupart9);
-            submenupart8.Add(creatcam);
-            submenupart8.Add(deletcam);
-            submenupart9.Add(attachcam);
-            submenupart9.Add(detachcam);
-            submenupart9.Add(bonecam);
-            submenupart9.Add(mposx);
-            submenupart9.Add(mposy);
-            submenupart9.Add(mposz);
-            submenupart9.Add(mrotx);
-            submenupart9.Add(mroty);
-            submenupart9.Add(mrotz);
+            submenuAttachCamera.Add(submenuAttachSetting);
+            submenuAttachCamera.Add(creatcam);
+            submenuAttachCamera.Add(deletcam);
+            submenuAttachSetting.Add(attachcam);
+            submenuAttachSetting.Add(detachcam);
+            submenuAttachSetting.Add(bonecam);
+            submenuAttachSetting.Add(mposx);
+            submenuAttachSetting.Add(mposy);
+            submenuAttachSetting.Add(mposz);
+            submenuAttachSetting.Add(mrotx);
+            submenuAttachSetting.Add(mroty);
+            submenuAttachSetting.Add(mrotz);
 
 
-            submenupart10.Add(creatgcam);
+            submenuGameplayCamera.Add(creatgcam);
             creatgcam.Activated += (sender, item) =>
             {
                 // Only one offset camera can exist at a time. Activating again while one exists
@@ -257,7 +257,7 @@ namespace ArmorKit
 
             };
 
-            submenupart10.Add(deletegcam);
+            submenuGameplayCamera.Add(deletegcam);
             deletegcam.Activated += (sender, item) =>
             {
                 if (cam != null)
@@ -270,15 +270,15 @@ namespace ArmorKit
                 // rendering back to the gameplay camera.
                 World.RenderingCamera = null;
             };
-            submenupart10.Add(gmposx);
-            submenupart10.Add(gmposy);
-            submenupart10.Add(gmposz);
-            submenupart10.Add(gmrotx);
-            submenupart10.Add(gmroty);
-            submenupart10.Add(gmrotz);
+            submenuGameplayCamera.Add(gmposx);
+            submenuGameplayCamera.Add(gmposy);
+            submenuGameplayCamera.Add(gmposz);
+            submenuGameplayCamera.Add(gmrotx);
+            submenuGameplayCamera.Add(gmroty);
+            submenuGameplayCamera.Add(gmrotz);
 
-            menu.Add(submenupart4);
-            submenupart4.Add(createprop);
+            menu.Add(submenuAttaching);
+            submenuAttaching.Add(createprop);
             createprop.Activated += (sender, item) =>
             {
                 string input = Game.GetUserInput(string.Empty);
@@ -301,7 +301,7 @@ namespace ArmorKit
                 }
                 else Notification.Show("~r~Error~w~: Wrong prop ~r~Name~r~ try again .");
             };
-            submenupart4.Add(deleteprop);
+            submenuAttaching.Add(deleteprop);
             deleteprop.Activated += (sender, item) =>
             {
                 if (prop != null && prop.Exists())
@@ -312,8 +312,8 @@ namespace ArmorKit
                 else Notification.Show("~r~Error~w~: Prop is ~r~null~r~.");
             };
 
-            submenupart4.Add(submenupart5);
-            submenupart5.Add(attachprop);
+            submenuAttaching.Add(submenuAttachingProp);
+            submenuAttachingProp.Add(attachprop);
             attachprop.Activated += (sender, item) =>
             {
                 if (prop != null && prop.Exists())//attaching
@@ -326,7 +326,7 @@ namespace ArmorKit
                 else Notification.Show("~r~Error~w~: Prop not Existed.");
             };
 
-            submenupart5.Add(detacheprop);
+            submenuAttachingProp.Add(detacheprop);
             detacheprop.Activated += (sender, item) =>
             {
                 if (prop != null && prop.IsAttached())//detaching
@@ -336,7 +336,7 @@ namespace ArmorKit
                 else Notification.Show("~r~Error~w~: Prop not Attached or Existed.");
             };
 
-            submenupart5.Add(boneattachment);
+            submenuAttachingProp.Add(boneattachment);
             boneattachment.Activated += (sender, item) =>
             {
                 // The parsed number is stored as the bone index and reused by every later reattach
@@ -352,7 +352,7 @@ namespace ArmorKit
                     prop.AttachTo(GTA.Game.Player.Character.Bones[(Bone)boneindex], new Vector3(pposx, pposy, pposz), new Vector3(rrotx, rroty, rrotz), true, false, false, false, (EulerRotationOrder)rrotorder, true, false);
                 else Notification.Show("~r~Error~w~: Prop not Exist.");
             };
-            submenupart5.Add(posx);
+            submenuAttachingProp.Add(posx);
             posx.Activated += (sender, item) =>
             {
                 if (!Single.TryParse(Game.GetUserInput(string.Empty), NumberStyles.Any, CultureInfo.InvariantCulture, out float savevalue))
@@ -370,7 +370,7 @@ namespace ArmorKit
 
 
             };
-            submenupart5.Add(posy);
+            submenuAttachingProp.Add(posy);
             posy.Activated += (sender, item) =>
             {
                 if (!Single.TryParse(Game.GetUserInput(string.Empty), NumberStyles.Any, CultureInfo.InvariantCulture, out float savevalue))
@@ -384,7 +384,7 @@ namespace ArmorKit
                     prop.AttachTo(GTA.Game.Player.Character.Bones[(Bone)boneindex], new Vector3(pposx, pposy, pposz), new Vector3(rrotx, rroty, rrotz), true, false, false, false, (EulerRotationOrder)rrotorder, true, false);
                 else Notification.Show("~r~Error~w~: Prop not Exist.");
             };
-            submenupart5.Add(posz);
+            submenuAttachingProp.Add(posz);
             posz.Activated += (sender, item) =>
             {
                 if (!Single.TryParse(Game.GetUserInput(string.Empty), NumberStyles.Any, CultureInfo.InvariantCulture, out float savevalue))
@@ -399,7 +399,7 @@ namespace ArmorKit
                 else Notification.Show("~r~Error~w~: Prop not Exist.");
 
             };
-            submenupart5.Add(rotx);
+            submenuAttachingProp.Add(rotx);
             rotx.Activated += (sender, item) =>
             {
                 if (!Single.TryParse(Game.GetUserInput(string.Empty), NumberStyles.Any, CultureInfo.InvariantCulture, out float savevalue))
@@ -415,7 +415,7 @@ namespace ArmorKit
 
 
             };
-            submenupart5.Add(roty);
+            submenuAttachingProp.Add(roty);
             roty.Activated += (sender, item) =>
             {
                 if (!Single.TryParse(Game.GetUserInput(string.Empty), NumberStyles.Any, CultureInfo.InvariantCulture, out float savevalue))
@@ -429,7 +429,7 @@ namespace ArmorKit
                     prop.AttachTo(GTA.Game.Player.Character.Bones[(Bone)boneindex], new Vector3(pposx, pposy, pposz), new Vector3(rrotx, rroty, rrotz), true, false, false, false, (EulerRotationOrder)rrotorder, true, false);
                 else Notification.Show("~r~Error~w~: Prop not Exist.");
             };
-            submenupart5.Add(rotz);
+            submenuAttachingProp.Add(rotz);
             rotz.Activated += (sender, item) =>
             {
                 if (!Single.TryParse(Game.GetUserInput(string.Empty), NumberStyles.Any, CultureInfo.InvariantCulture, out float savevalue))
@@ -446,7 +446,7 @@ namespace ArmorKit
 
 
             };
-            submenupart5.Add(rotorder);
+            submenuAttachingProp.Add(rotorder);
 
 
             menu.Add(RadarToggleMenuItem);
@@ -462,13 +462,13 @@ namespace ArmorKit
                 HideHealthArmourAbilitybarBar.Checked = isBarsEnabled;
 
             };
-            submenu.Add(submenupart);
-            submenu.Add(submenupart2);
-            submenu.Add(submenupart3);
+            submenuHudSetting.Add(submenuHealthBar);
+            submenuHudSetting.Add(submenuArmorBar);
+            submenuHudSetting.Add(submenuInventory);
 
-            submenupart.Add(hhpx);
-            submenupart.Add(hhpy);
-            submenupart.Add(hhps);
+            submenuHealthBar.Add(hhpx);
+            submenuHealthBar.Add(hhpy);
+            submenuHealthBar.Add(hhps);
             hhps.Activated += (sender, item) =>
             {
                 // All three save items write all six corrections together, so saving from any one
@@ -476,7 +476,7 @@ namespace ArmorKit
                 Main.xml.Hud_saveHudPosition(Main.hcorrectionX, Main.hcorrectionY, Main.acorrectionX, Main.acorrectionY, Main.icorrectionX, Main.icorrectionY);
                 Notification.Show("~b~Save~b~: Input is ~g~Health Hud Position~g~");
             };
-            submenupart.Add(hhpr);
+            submenuHealthBar.Add(hhpr);
             hhpr.Activated += (sender, item) =>
             {
                 // Reset only zeroes the values in memory. They reach the file only after a Save.
@@ -484,30 +484,30 @@ namespace ArmorKit
                 Main.hcorrectionY = 0;
             };
 
-            submenupart2.Add(ahpx);
-            submenupart2.Add(ahpy);
-            submenupart2.Add(ahps);
+            submenuArmorBar.Add(ahpx);
+            submenuArmorBar.Add(ahpy);
+            submenuArmorBar.Add(ahps);
             ahps.Activated += (sender, item) =>
             {
                 Main.xml.Hud_saveHudPosition(Main.hcorrectionX, Main.hcorrectionY, Main.acorrectionX, Main.acorrectionY, Main.icorrectionX, Main.icorrectionY);
                 Notification.Show("~b~Save~b~: Input is ~g~Armor Hud Position~g~");
             };
-            submenupart2.Add(ahpr);
+            submenuArmorBar.Add(ahpr);
             ahpr.Activated += (sender, item) =>
             {
                 Main.acorrectionX = 0;
                 Main.acorrectionY = 0;
             };
 
-            submenupart3.Add(ihpx);
-            submenupart3.Add(ihpy);
-            submenupart3.Add(ihps);
+            submenuInventory.Add(ihpx);
+            submenuInventory.Add(ihpy);
+            submenuInventory.Add(ihps);
             ihps.Activated += (sender, item) =>
             {
                 Main.xml.Hud_saveHudPosition(Main.hcorrectionX, Main.hcorrectionY, Main.acorrectionX, Main.acorrectionY, Main.icorrectionX, Main.icorrectionY);
                 Notification.Show("~b~Save~b~: Input is ~g~Inventory Hud Position~g~");
             };
-            submenupart3.Add(ihpr);
+            submenuInventory.Add(ihpr);
             ihpr.Activated += (sender, item) =>
             {
                 Main.icorrectionX = 0;
@@ -518,17 +518,17 @@ namespace ArmorKit
             // that should open has to be listed here.
             pool.Add(menu);
             pool.Add(submenuModSetting);
-            pool.Add(submenu);
-            pool.Add(submenupart);
-            pool.Add(submenupart2);
-            pool.Add(submenupart3);
-            pool.Add(submenupart6);
-            pool.Add(submenupart9);
-            pool.Add(submenupart10);
+            pool.Add(submenuHudSetting);
+            pool.Add(submenuHealthBar);
+            pool.Add(submenuArmorBar);
+            pool.Add(submenuInventory);
+            pool.Add(submenuMenuSetting);
+            pool.Add(submenuAttachSetting);
+            pool.Add(submenuGameplayCamera);
             pool.Add(customcamera);
-            pool.Add(submenupart8);
-            pool.Add(submenupart4);
-            pool.Add(submenupart5);
+            pool.Add(submenuAttachCamera);
+            pool.Add(submenuAttaching);
+            pool.Add(submenuAttachingProp);
             #endregion
             // OnTick drives every per-frame adjuster and processes the pool.
             Tick += OnTick;
@@ -545,7 +545,7 @@ namespace ArmorKit
             // assigning it here is early enough.
             bwaiter = new Timer(0);
         }
-        NativeMenu submenupart6 = new NativeMenu("Hud", "Menu Setting");
+        NativeMenu submenuMenuSetting = new NativeMenu("Hud", "Menu Setting");
         NativeItem keysens = new NativeItem("Key sensivity", "Less value more quickly", "");
         NativeItem rotkeysens = new NativeItem("Rotation sensivity", "Less value more quickly", "");
         int keysensitivity = 70;
@@ -556,11 +556,11 @@ namespace ArmorKit
 
         NativeItem creatfcam = new NativeItem("Create FreeCam", "Create Custom camera", "");
 
-        NativeMenu submenupart8 = new NativeMenu("Custom Camera", "AttachCamera setting");
+        NativeMenu submenuAttachCamera = new NativeMenu("Custom Camera", "AttachCamera setting");
         NativeItem creatcam = new NativeItem("Create AttachCamera", "Create camera and attach to player", "");
         NativeItem deletcam = new NativeItem("Delete Camera", "Deleta", "");
 
-        NativeMenu submenupart9 = new NativeMenu("Attach Camera", "Attach setting");
+        NativeMenu submenuAttachSetting = new NativeMenu("Attach Camera", "Attach setting");
         NativeItem attachcam = new NativeItem("Attach", "Attach to player", "");
         NativeItem detachcam = new NativeItem("Detach", "Detach", "");
         NativeItem bonecam = new NativeItem("Bone", "Chouse ped Bone index", "");
@@ -578,7 +578,7 @@ namespace ArmorKit
         float croty = 0.0f;
         float crotz = 0.0f;
 
-        NativeMenu submenupart10 = new NativeMenu("Custom Camera", "GamplayCamera setting");
+        NativeMenu submenuGameplayCamera = new NativeMenu("Custom Camera", "GamplayCamera setting");
         NativeItem creatgcam = new NativeItem("Create GamplayCam", "", "");
         NativeItem deletegcam = new NativeItem("Delete GamplayCam", "", "");
         NativeItem gmposx = new NativeItem("pos X", "", "");
@@ -597,12 +597,12 @@ namespace ArmorKit
         #endregion
 
         #region menu
-        private readonly NativeMenu submenu = new NativeMenu("Hud", "Hud Setting");
-        private readonly NativeMenu submenupart = new NativeMenu("Hud", "Health Bar");
-        private readonly NativeMenu submenupart2 = new NativeMenu("Hud", "Armor Bar");
-        private readonly NativeMenu submenupart3 = new NativeMenu("Hud", "Inventoty menu");
-        private readonly NativeMenu submenupart4 = new NativeMenu("Attaching", "Attaching");
-        private readonly NativeMenu submenupart5 = new NativeMenu("Attaching", "Attaching Prop");
+        private readonly NativeMenu submenuHudSetting = new NativeMenu("Hud", "Hud Setting");
+        private readonly NativeMenu submenuHealthBar = new NativeMenu("Hud", "Health Bar");
+        private readonly NativeMenu submenuArmorBar = new NativeMenu("Hud", "Armor Bar");
+        private readonly NativeMenu submenuInventory = new NativeMenu("Hud", "Inventoty menu");
+        private readonly NativeMenu submenuAttaching = new NativeMenu("Attaching", "Attaching");
+        private readonly NativeMenu submenuAttachingProp = new NativeMenu("Attaching", "Attaching Prop");
         NativeDynamicItem<int> hhpx = new NativeDynamicItem<int>("X", 0);
         NativeDynamicItem<int> hhpy = new NativeDynamicItem<int>("Y", 0);
         NativeDynamicItem<int> ahpx = new NativeDynamicItem<int>("X", 0);
@@ -640,16 +640,16 @@ namespace ArmorKit
 
         void CameraMenu()
         {
-            if (submenupart9.Visible)
+            if (submenuAttachSetting.Visible)
             {
             }
 
-            if (submenupart10.Visible)
+            if (submenuGameplayCamera.Visible)
             {
                 // Gameplay camera offsets step by 0.01 units for position and 1 degree for
                 // rotation. The value is shown before it changes, so the display trails by one
                 // tick.
-                if (submenupart10.SelectedItem == gmposx)
+                if (submenuGameplayCamera.SelectedItem == gmposx)
                 {
                     gmposx.AltTitle = gcposx.ToString();
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -663,7 +663,7 @@ namespace ArmorKit
                         gcposx -= 0.01f;
                     }
                 }
-                if (submenupart10.SelectedItem == gmposy)
+                if (submenuGameplayCamera.SelectedItem == gmposy)
                 {
                     gmposy.AltTitle = gcposy.ToString();
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -675,7 +675,7 @@ namespace ArmorKit
                         gcposy -= 0.01f;
                     }
                 }
-                if (submenupart10.SelectedItem == gmposz)
+                if (submenuGameplayCamera.SelectedItem == gmposz)
                 {
                     gmposz.AltTitle = gcposz.ToString();
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -688,7 +688,7 @@ namespace ArmorKit
                     }
                 }
 
-                if (submenupart10.SelectedItem == gmrotx)
+                if (submenuGameplayCamera.SelectedItem == gmrotx)
                 {
                     gmrotx.AltTitle = gcrotx.ToString();
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -700,7 +700,7 @@ namespace ArmorKit
                         gcrotx -= 1;
                     }
                 }
-                if (submenupart10.SelectedItem == gmroty)
+                if (submenuGameplayCamera.SelectedItem == gmroty)
                 {
                     gmroty.AltTitle = gcroty.ToString();
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -712,7 +712,7 @@ namespace ArmorKit
                         gcroty -= 1;
                     }
                 }
-                if (submenupart10.SelectedItem == gmrotz)
+                if (submenuGameplayCamera.SelectedItem == gmrotz)
                 {
                     gmrotz.AltTitle = gcrotz.ToString();
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -733,25 +733,25 @@ namespace ArmorKit
             {
                 cam.Rotation = GameplayCamera.Rotation + new Vector3(gcrotx, gcroty, gcrotz);
                 cam.Position = GameplayCamera.GetOffsetPosition(new Vector3(gcposx, gcposy, gcposz));
-                // intcam is a small state machine. 0 means walking, 1 starts a blend, 2 blends
+                // cameraState is a small state machine. 0 means walking, 1 starts a blend, 2 blends
                 // walk to run, 3 blends run to walk, and 4 means running. Starting to sprint from
-                // state 0 queues a walk-to-run blend, and tt = 1 picks that direction.
-                if (intcam == 0 && Game.Player.Character.IsSprinting)
+                // state 0 queues a walk-to-run blend, and blendDirection = 1 picks that direction.
+                if (cameraState == 0 && Game.Player.Character.IsSprinting)
                 {
-                    intcam = 1;
-                    tt = 1;
+                    cameraState = 1;
+                    blendDirection = 1;
                 }
                 // Leaving state 4 needs both IsRunning and IsSprinting to be false. Otherwise,
                 // slowing from a sprint to a run would start the return blend too early.
-                if (intcam == 4 && !Game.Player.Character.IsRunning && !Game.Player.Character.IsSprinting)
+                if (cameraState == 4 && !Game.Player.Character.IsRunning && !Game.Player.Character.IsSprinting)
                 {
-                    intcam = 1;
-                    tt = 2;
+                    cameraState = 1;
+                    blendDirection = 2;
                 }
 
                 // States 1 to 4 all depend on the stop and run snapshots. Those are only set in
                 // states 0, 1 and 4.
-                switch (intcam)
+                switch (cameraState)
                 {
                     case 0:
                         // The walking position is captured only while the player neither runs nor
@@ -765,19 +765,19 @@ namespace ArmorKit
                         // lerpTime is reset here so both blend directions measure elapsed time
                         // from the moment the transition starts.
                         lerpTime = Environment.TickCount;
-                        if (tt == 1)
+                        if (blendDirection == 1)
                         {
                             run = GameplayCamera.GetOffsetPosition(new Vector3(gcposx, gcposy, gcposz));
-                            intcam = 2;
+                            cameraState = 2;
                         }
                         else
                         {
                             stop = GameplayCamera.GetOffsetPosition(new Vector3(gcposx, gcposy, gcposz));
-                            intcam = 3;
+                            cameraState = 3;
                         }
-                        // tt is cleared after one use, so state 1 never runs its direction choice
-                        // twice for the same trigger.
-                        tt = 0;
+                        // blendDirection is cleared after one use, so state 1 never runs its direction
+                        // choice twice for the same trigger.
+                        blendDirection = 0;
                         break;
 
                     case 2:
@@ -794,7 +794,7 @@ namespace ArmorKit
                             lerpTime = Environment.TickCount;
                             // Once the blend is done, the camera stays in state 4 and follows the
                             // player until sprinting and running both stop.
-                            intcam = 4;
+                            cameraState = 4;
                         }
                         break;
 
@@ -809,7 +809,7 @@ namespace ArmorKit
                             lerpTime = Environment.TickCount;
                             // The camera returns to state 0, so the next sprint can start a new
                             // walk-to-run blend.
-                            intcam = 0;
+                            cameraState = 0;
                         }
                         break;
 
@@ -825,8 +825,8 @@ namespace ArmorKit
         }
 
         int lerpTime;
-        int intcam;
-        int tt;
+        int cameraState;
+        int blendDirection;
         Vector3 stop;
         Vector3 run;
         bool buttonpresswait = false;
@@ -872,10 +872,10 @@ namespace ArmorKit
                 World.DrawLightWithRange(prop.Position, Color.Orange, 2f, 60f);
             }
 
-            if (submenupart5.Visible)
+            if (submenuAttachingProp.Visible)
             {
 
-                if (submenupart5.SelectedItem == posx)
+                if (submenuAttachingProp.SelectedItem == posx)
                 {
                     posx.AltTitle = pposx.ToString();
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -894,7 +894,7 @@ namespace ArmorKit
                     
                 }
 
-                if (submenupart5.SelectedItem == posy)
+                if (submenuAttachingProp.SelectedItem == posy)
                 {
                     posy.AltTitle = pposy.ToString();
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -912,7 +912,7 @@ namespace ArmorKit
                     }
                 }
 
-                if (submenupart5.SelectedItem == posz)
+                if (submenuAttachingProp.SelectedItem == posz)
                 {
                     posz.AltTitle = pposz.ToString();
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -929,7 +929,7 @@ namespace ArmorKit
                     }
                 }
 
-                if (submenupart5.SelectedItem == rotx)
+                if (submenuAttachingProp.SelectedItem == rotx)
                 {
                     // Rotation values past ±360 wrap back to 0 before they are displayed, which
                     // keeps the shown angle within one full turn.
@@ -950,7 +950,7 @@ namespace ArmorKit
                     }
                 }
 
-                if (submenupart5.SelectedItem == roty)
+                if (submenuAttachingProp.SelectedItem == roty)
                 {
                     if (rroty > 360) rroty = 0;
                     if (rroty < -360) rroty = 0;
@@ -969,7 +969,7 @@ namespace ArmorKit
                     }
                 }
 
-                if (submenupart5.SelectedItem == rotz)
+                if (submenuAttachingProp.SelectedItem == rotz)
                 {
                     if (rrotz > 360) rrotz = 0;
                     if (rrotz < -360) rrotz = 0;
@@ -987,7 +987,7 @@ namespace ArmorKit
                             prop.AttachTo(GTA.Game.Player.Character.Bones[(Bone)boneindex], new Vector3(pposx, pposy, pposz), new Vector3(rrotx, rroty, rrotz), true, false, false, false, (EulerRotationOrder)rrotorder, true, false);
                     }
                 }
-                if (submenupart5.SelectedItem == rotorder)
+                if (submenuAttachingProp.SelectedItem == rotorder)
                 {
                     if (rrotorder > 5) rrotorder = 5;
                     if (rrotorder < 0) rrotorder = 0;
@@ -1030,22 +1030,22 @@ namespace ArmorKit
         {
             UpdateRadar();
             // All three HUD submenus share the rotation sensitivity as their step delay.
-            if (submenupart.Visible || submenupart2.Visible || submenupart3.Visible)
+            if (submenuHealthBar.Visible || submenuArmorBar.Visible || submenuInventory.Visible)
             {
                 SmoothTransitionTimer(rotkeysensitivity);
             }
             // The prop submenu picks its step delay from the selected item, so position and
             // rotation items can repeat at different rates.
-            if (submenupart5.Visible)
+            if (submenuAttachingProp.Visible)
             {
-                int waitval = (submenupart5.SelectedItem == rotx || submenupart5.SelectedItem == roty || submenupart5.SelectedItem == rotz) ? rotkeysensitivity : keysensitivity;
+                int waitval = (submenuAttachingProp.SelectedItem == rotx || submenuAttachingProp.SelectedItem == roty || submenuAttachingProp.SelectedItem == rotz) ? rotkeysensitivity : keysensitivity;
                 SmoothTransitionTimer(waitval);
             }
             // The sensitivity items adjust themselves with the same gated left/right stepping they
             // control.
-            if (submenupart6.Visible)
+            if (submenuMenuSetting.Visible)
             {
-                if (submenupart6.SelectedItem == keysens)
+                if (submenuMenuSetting.SelectedItem == keysens)
                 {
                     SmoothTransitionTimer(keysensitivity);
                     keysens.AltTitle = keysensitivity.ToString();
@@ -1062,7 +1062,7 @@ namespace ArmorKit
                         keysensitivity -= 1;
                     }
                 }
-                if (submenupart6.SelectedItem == rotkeysens)
+                if (submenuMenuSetting.SelectedItem == rotkeysens)
                 {
                     if (rotkeysensitivity < 1) rotkeysensitivity = 1;
                     if (rotkeysensitivity > 250) rotkeysensitivity = 1;
@@ -1097,9 +1097,9 @@ namespace ArmorKit
         {
             // Each HUD value is copied into the dynamic item before it is changed, so the shown
             // number lags one tick behind the stored correction.
-            if (submenupart.Visible)
+            if (submenuHealthBar.Visible)
             {
-                if (submenupart.SelectedItem == hhpx)
+                if (submenuHealthBar.SelectedItem == hhpx)
                 {
                     hhpx.SelectedItem = Main.hcorrectionX;
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -1113,7 +1113,7 @@ namespace ArmorKit
                         Main.hcorrectionX -= 1;
                     }
                 }
-                if (submenupart.SelectedItem == hhpy)
+                if (submenuHealthBar.SelectedItem == hhpy)
                 {
                     hhpy.SelectedItem = Main.hcorrectionY;
                     if (Game.IsControlPressed(Control.ScaledLookLeftOnly) && !bwaiter.Enabled)
@@ -1130,9 +1130,9 @@ namespace ArmorKit
 
         private void ArmorHud()
         {
-            if (submenupart2.Visible)
+            if (submenuArmorBar.Visible)
             {
-                if (submenupart2.SelectedItem == ahpx)
+                if (submenuArmorBar.SelectedItem == ahpx)
                 {
                     ahpx.SelectedItem = Main.acorrectionX;
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -1144,7 +1144,7 @@ namespace ArmorKit
                         Main.acorrectionX -= 1;
                     }
                 }
-                if (submenupart2.SelectedItem == ahpy)
+                if (submenuArmorBar.SelectedItem == ahpy)
                 {
                     ahpy.SelectedItem = Main.acorrectionY;
                     if (Game.IsControlPressed(Control.ScaledLookLeftOnly) && !bwaiter.Enabled)
@@ -1161,12 +1161,12 @@ namespace ArmorKit
 
         private void InventoryHud()
         {
-            if (submenupart3.Visible)
+            if (submenuInventory.Visible)
             {
                 // While the inventory HUD submenu is open, selectinventory is held at 5 so the
                 // inventory HUD stays visible for positioning.
                 Main.selectinventory = 5;
-                if (submenupart3.SelectedItem == ihpx)
+                if (submenuInventory.SelectedItem == ihpx)
                 {
                     ihpx.SelectedItem = Main.icorrectionX;
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -1178,7 +1178,7 @@ namespace ArmorKit
                         Main.icorrectionX -= 1;
                     }
                 }
-                if (submenupart3.SelectedItem == ihpy)
+                if (submenuInventory.SelectedItem == ihpy)
                 {
                     ihpy.SelectedItem = Main.icorrectionY;
                     if (Game.IsControlPressed(Control.ScaledLookRightOnly) && !bwaiter.Enabled)
@@ -1193,7 +1193,7 @@ namespace ArmorKit
             }
             // selectinventory is reset only if it still holds the value set above, so any other
             // value set elsewhere is left alone.
-            if (!submenupart3.Visible && Main.selectinventory == 5) { Main.selectinventory = 0; }
+            if (!submenuInventory.Visible && Main.selectinventory == 5) { Main.selectinventory = 0; }
         }
 
         /// <summary>
