@@ -50,10 +50,10 @@ namespace ArmorKit
         /// These position fields are not read here. HospitalBlips declares locals with the same
         /// names, and those locals hide the fields.
         /// </summary>
-        private Vector3 HospitalSatu;
-        private Vector3 HospitalDuax;
-        private Vector3 HospitalTiga;
-        private Vector3 HospitalMpaty;
+        private Vector3 Hospital1Loc;
+        private Vector3 Hospital2Loc;
+        private Vector3 Hospital3Loc;
+        private Vector3 Hospital4Loc;
         private Vector3 Hospital5Loc;
         private Vector3 Hospital6Loc;
         private Vector3 Hospital7Loc;
@@ -72,7 +72,7 @@ namespace ArmorKit
         /// <summary>
         /// The player's position when CanUseShop was switched on.
         /// </summary>
-        Vector3 LocationTxt;
+        Vector3 CanUseShopPosition;
         /// <summary>
         /// Counter props come in groups of five per store: four plates in slots 1 to 4 and a health
         /// pack in slot 5. Each group is created only while the player is in the matching interior.
@@ -176,19 +176,19 @@ namespace ArmorKit
         /// </summary>
         private void HospitalBlips()
         {
-            Vector3 HospitalSatu = new Vector3(296.713f, -1450.629f, 28.96661f);
-            Vector3 HospitalDuax = new Vector3(-450.0113f, -352.9503f, 33.50173f);
-            Vector3 HospitalTiga = new Vector3(357.3362f, -590.7087f, 27.78715f);
-            Vector3 HospitalMpaty = new Vector3(1841.933f, 3675.389f, 33.27562f);
+            Vector3 Hospital1Loc = new Vector3(296.713f, -1450.629f, 28.96661f);
+            Vector3 Hospital2Loc = new Vector3(-450.0113f, -352.9503f, 33.50173f);
+            Vector3 Hospital3Loc = new Vector3(357.3362f, -590.7087f, 27.78715f);
+            Vector3 Hospital4Loc = new Vector3(1841.933f, 3675.389f, 33.27562f);
             Vector3 Hospital5Loc = new Vector3(-679.3041f, 313.5576f, 82.08417f);
             Vector3 Hospital6Loc = new Vector3(-249.6749f, 6331.075f, 31.42619f);
             Vector3 Hospital7Loc = new Vector3(1147.825f, -1527.752f, 34.38478f);
             Vector3 Hospital8Loc = new Vector3(-874.4335f, -309.6683f, 38.53272f);
 
-            BlipHospital(Hospital, HospitalSatu);
-            BlipHospital(Hospital2, HospitalDuax);
-            BlipHospital(Hospital3, HospitalTiga);
-            BlipHospital(Hospital4, HospitalMpaty);
+            BlipHospital(Hospital, Hospital1Loc);
+            BlipHospital(Hospital2, Hospital2Loc);
+            BlipHospital(Hospital3, Hospital3Loc);
+            BlipHospital(Hospital4, Hospital4Loc);
             BlipHospital(Hospital5, Hospital5Loc);
             BlipHospital(Hospital6, Hospital6Loc);
             BlipHospital(Hospital7, Hospital7Loc);
@@ -200,10 +200,10 @@ namespace ArmorKit
         /// </summary>
         private void ShopsBlips()
         {
-            Vector3 ShopsSatu = new Vector3(29.25f, -1348.3f, 29.49f);
-            Vector3 ShopsDuax = new Vector3(-52.28f, -1755.81f, 29.42f);
-            Vector3 ShopsTiga = new Vector3(1159.49f, -325.65f, 69.2f);
-            Vector3 ShopsMpaty = new Vector3(2558.39f, 385.35f, 108.62f);
+            Vector3 Shops1 = new Vector3(29.25f, -1348.3f, 29.49f);
+            Vector3 Shops2 = new Vector3(-52.28f, -1755.81f, 29.42f);
+            Vector3 Shops3 = new Vector3(1159.49f, -325.65f, 69.2f);
+            Vector3 Shops4 = new Vector3(2558.39f, 385.35f, 108.62f);
             Vector3 Shops5 = new Vector3(-1822.99f, 788.92f, 138.19f);
             Vector3 Shops6 = new Vector3(-3039.61f, 589.2f, 7.9f);
             Vector3 Shops7 = new Vector3(-3241.11f, 1004.56f, 12.83f);
@@ -220,10 +220,10 @@ namespace ArmorKit
             Vector3 Shops18 = new Vector3(-2972.75f, 390.73f, 15.05f);
             Vector3 Shops19 = new Vector3(1166.33f, 2704.54f, 38.16f);
 
-            BlipShop(shop, ShopsSatu);
-            BlipShop(shop2, ShopsDuax);
-            BlipShop(shop3, ShopsTiga);
-            BlipShop(shop4, ShopsMpaty);
+            BlipShop(shop, Shops1);
+            BlipShop(shop2, Shops2);
+            BlipShop(shop3, Shops3);
+            BlipShop(shop4, Shops4);
             BlipShop(shop5, Shops5);
             BlipShop(shop6, Shops6);
             BlipShop(shop7, Shops7);
@@ -314,7 +314,7 @@ namespace ArmorKit
          
                 // The interior id is read once per frame, before the scene check. Each store block
                 // below compares it to a fixed id, so only one block can match in a given frame.
-                int player = Function.Call<int>(Hash.GET_INTERIOR_FROM_ENTITY, Game.Player.Character);
+                int interior = Function.Call<int>(Hash.GET_INTERIOR_FROM_ENTITY, Game.Player.Character);
             // The spawn branch is skipped entirely when no interior scene is active. Spawning
             // therefore needs both the scene flag and a matching id.
             if (Function.Call<bool>(Hash.IS_INTERIOR_SCENE))
@@ -323,7 +323,7 @@ namespace ArmorKit
                 // Each store block places four plates and one health pack. Their coordinates are
                 // absolute world positions on that store's counter, so they only fit the interior
                 // whose id is tested.
-                if (player == 94978)
+                if (interior == 94978)
             {
 
                 if (SSitem == null)
@@ -354,7 +354,7 @@ namespace ArmorKit
                     SSitem5 = World.CreateProp("prop_ld_health_pack", new Vector3(1695.5646f, 3753.5205f, 34.70704f), new Vector3(0, 0, 138.0297f), false, false);
                 }
             }
-            if (player == 37122)
+            if (interior == 37122)
             {
                 if (PBitem == null)
                 {
@@ -382,7 +382,7 @@ namespace ArmorKit
                 }
             }
 
-            if (player == 62978)
+            if (interior == 62978)
             {
                 if (TMitem == null)
                 {
@@ -407,7 +407,7 @@ namespace ArmorKit
                     TMitem5 = World.CreateProp("prop_ld_health_pack", new Vector3(2570.975f, 301.12817f, 108.72879f), new Vector3(0, 0, -91.4769f), false, false);
                 }
             }
-            if (player == 30722)
+            if (interior == 30722)
             {
                 if (CHitem == null)
                 {
@@ -433,7 +433,7 @@ namespace ArmorKit
                 }
 
             }
-            if (player == 35586)
+            if (interior == 35586)
             {
 
                 if (MWitem == null)
@@ -461,7 +461,7 @@ namespace ArmorKit
 
             }
 
-            if (player == 29698)
+            if (interior == 29698)
             {
                 if (HKitem == null)
                 {
@@ -488,7 +488,7 @@ namespace ArmorKit
 
             }
 
-            if (player == 59138)
+            if (interior == 59138)
             {
                 if (LMitem == null)
                 {
@@ -514,7 +514,7 @@ namespace ArmorKit
                 }
             }
 
-            if (player == 34818)
+            if (interior == 34818)
             {
 
                 if (GCitem == null)
@@ -541,7 +541,7 @@ namespace ArmorKit
                 }
             }
 
-            if (player == 115458)
+            if (interior == 115458)
             {
                 if (LSitem == null)
                 {
@@ -568,7 +568,7 @@ namespace ArmorKit
 
             }
 
-            if (player == 48130)
+            if (interior == 48130)
             {
                 if (PHitem == null)
                 {
@@ -594,7 +594,7 @@ namespace ArmorKit
                 }
             }
 
-            if (player == 80386)
+            if (interior == 80386)
             {
                 if (CFitem == null)
                 {
@@ -987,15 +987,15 @@ namespace ArmorKit
                                 // because the !CanUseShop test fails while it is already set.
                                 GTA.UI.Screen.ShowHelpTextThisFrame(String.Format("Press {0} to by items", GTA.Control.Context));
                                 CanUseShop = true;
-                                LocationTxt = Game.Player.Character.Position;
+                                CanUseShopPosition = Game.Player.Character.Position;
 
                             }
                         }
 
                             // This check runs for every counter point, not just the matched one.
                             // It clears CanUseShop whenever the player is more than 1 unit from
-                            // LocationTxt.
-                            if (LocationTxt.DistanceTo2D(Game.Player.Character.Position) > 1f && CanUseShop)
+                            // CanUseShopPosition.
+                            if (CanUseShopPosition.DistanceTo2D(Game.Player.Character.Position) > 1f && CanUseShop)
                             {
 
                                 CanUseShop = false;
@@ -1046,7 +1046,7 @@ namespace ArmorKit
         /// The method is unsafe because the native writes its result through a pointer to a local
         /// variable.
         /// </summary>
-        public unsafe int PlaeyrCash(Model model)
+        public unsafe int PlayerCash(Model model)
         {
 
             // This early model test keeps pHash from staying 0. The switch below only sets it for
