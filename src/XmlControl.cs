@@ -51,8 +51,8 @@ namespace ArmorKit
             {
                 // Each call appends a new vector3 child and keeps the old ones, so calling it
                 // twice with the same text leaves two entries.
-                XElement benchesElement = new XElement("vector3", new XAttribute("value", pos));
-                configXml.Add(benchesElement);
+                XElement element = new XElement("vector3", new XAttribute("value", pos));
+                configXml.Add(element);
                 // The file is rewritten from the in-memory tree, so any edit made to the file on
                 // disk since loading is overwritten.
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
@@ -76,13 +76,13 @@ namespace ArmorKit
             bool opcion = false;
             try
             {
-                XElement benchesElement = configXml.Element("TELMELINInventory");
+                XElement element = configXml.Element("TELMELINInventory");
                 // Values are stored as plain decimal text so that the load methods can read them
                 // back with int.Parse.
-                benchesElement.Attribute("value0").Value = "" + medkit;
+                element.Attribute("value0").Value = "" + medkit;
                 // If this line throws, value0 has already been changed in memory. A later
                 // successful save in any method writes that half-done change to disk.
-                benchesElement.Attribute("value1").Value = "" + armorplate;
+                element.Attribute("value1").Value = "" + armorplate;
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return opcion = true;
 
@@ -101,9 +101,9 @@ namespace ArmorKit
             {
                 // This is the same rule as saveInventory, applied to the MedkitMax and ArmorMax
                 // attributes.
-                XElement benchesElement = configXml.Element("TELMELINInventoryMax");
-                benchesElement.Attribute("MedkitMax").Value = "" + medkitMax;
-                benchesElement.Attribute("ArmorMax").Value = "" + armorplateMax;
+                XElement element = configXml.Element("TELMELINInventoryMax");
+                element.Attribute("MedkitMax").Value = "" + medkitMax;
+                element.Attribute("ArmorMax").Value = "" + armorplateMax;
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return opcion = true;
 
@@ -125,9 +125,9 @@ namespace ArmorKit
             int[] MedkitArmorplateMax = new int[2];
             try
             {
-                XElement benchesElement = configXml.Element("TELMELINInventoryMax");
-                MedkitArmorplateMax[0] = int.Parse(benchesElement.Attribute("MedkitMax").Value);
-                MedkitArmorplateMax[1] = int.Parse(benchesElement.Attribute("ArmorMax").Value);
+                XElement element = configXml.Element("TELMELINInventoryMax");
+                MedkitArmorplateMax[0] = int.Parse(element.Attribute("MedkitMax").Value);
+                MedkitArmorplateMax[1] = int.Parse(element.Attribute("ArmorMax").Value);
                 // Even a read rewrites the unchanged tree to disk. If the file cannot be written,
                 // the values already parsed are discarded and null is returned.
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
@@ -148,9 +148,9 @@ namespace ArmorKit
             int[] MedkitArmorplate = new int[2];
             try
             {
-                XElement benchesElement = configXml.Element("TELMELINInventory");
-                MedkitArmorplate[0] = int.Parse(benchesElement.Attribute("value0").Value);
-                MedkitArmorplate[1] = int.Parse(benchesElement.Attribute("value1").Value);
+                XElement element = configXml.Element("TELMELINInventory");
+                MedkitArmorplate[0] = int.Parse(element.Attribute("value0").Value);
+                MedkitArmorplate[1] = int.Parse(element.Attribute("value1").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return MedkitArmorplate;
             }
@@ -170,8 +170,8 @@ namespace ArmorKit
         {
             try
             {
-                XElement benchesElement = configXml.Element("keyMenu");
-                return int.Parse(benchesElement.Attribute("value").Value);
+                XElement element = configXml.Element("keyMenu");
+                return int.Parse(element.Attribute("value").Value);
             }
 
             catch (Exception e)
@@ -189,9 +189,9 @@ namespace ArmorKit
             int[] MedkitArmorplateMax = new int[2];
             try
             {
-                XElement benchesElement = configXml.Element("Franklin_InventoryMax");
-                MedkitArmorplateMax[0] = int.Parse(benchesElement.Attribute("MedkitMax").Value);
-                MedkitArmorplateMax[1] = int.Parse(benchesElement.Attribute("ArmorMax").Value);
+                XElement element = configXml.Element("Franklin_InventoryMax");
+                MedkitArmorplateMax[0] = int.Parse(element.Attribute("MedkitMax").Value);
+                MedkitArmorplateMax[1] = int.Parse(element.Attribute("ArmorMax").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return MedkitArmorplateMax;
             }
@@ -210,9 +210,9 @@ namespace ArmorKit
             int[] MedkitArmorplate = new int[2];
             try
             {
-                XElement benchesElement = configXml.Element("Franklin_Inventory");
-                MedkitArmorplate[0] = int.Parse(benchesElement.Attribute("value0").Value);
-                MedkitArmorplate[1] = int.Parse(benchesElement.Attribute("value1").Value);
+                XElement element = configXml.Element("Franklin_Inventory");
+                MedkitArmorplate[0] = int.Parse(element.Attribute("value0").Value);
+                MedkitArmorplate[1] = int.Parse(element.Attribute("value1").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return MedkitArmorplate;
             }
@@ -230,9 +230,9 @@ namespace ArmorKit
             bool opcion = false;
             try
             {
-                XElement benchesElement = configXml.Element("Franklin_Inventory");
-                benchesElement.Attribute("value0").Value = "" + medkit;
-                benchesElement.Attribute("value1").Value = "" + armorplate;
+                XElement element = configXml.Element("Franklin_Inventory");
+                element.Attribute("value0").Value = "" + medkit;
+                element.Attribute("value1").Value = "" + armorplate;
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return opcion = true;
             }
@@ -249,9 +249,9 @@ namespace ArmorKit
             bool opcion = false;
             try
             {
-                XElement benchesElement = configXml.Element("Franklin_InventoryMax");
-                benchesElement.Attribute("MedkitMax").Value = "" + medkitMax;
-                benchesElement.Attribute("ArmorMax").Value = "" + armorplateMax;
+                XElement element = configXml.Element("Franklin_InventoryMax");
+                element.Attribute("MedkitMax").Value = "" + medkitMax;
+                element.Attribute("ArmorMax").Value = "" + armorplateMax;
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return opcion = true;
             }
@@ -271,9 +271,9 @@ namespace ArmorKit
             int[] MedkitArmorplateMax = new int[2];
             try
             {
-                XElement benchesElement = configXml.Element("Michael_InventoryMax");
-                MedkitArmorplateMax[0] = int.Parse(benchesElement.Attribute("MedkitMax").Value);
-                MedkitArmorplateMax[1] = int.Parse(benchesElement.Attribute("ArmorMax").Value);
+                XElement element = configXml.Element("Michael_InventoryMax");
+                MedkitArmorplateMax[0] = int.Parse(element.Attribute("MedkitMax").Value);
+                MedkitArmorplateMax[1] = int.Parse(element.Attribute("ArmorMax").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return MedkitArmorplateMax;
             }
@@ -291,9 +291,9 @@ namespace ArmorKit
             int[] MedkitArmorplate = new int[2];
             try
             {
-                XElement benchesElement = configXml.Element("Michael_Inventory");
-                MedkitArmorplate[0] = int.Parse(benchesElement.Attribute("value0").Value);
-                MedkitArmorplate[1] = int.Parse(benchesElement.Attribute("value1").Value);
+                XElement element = configXml.Element("Michael_Inventory");
+                MedkitArmorplate[0] = int.Parse(element.Attribute("value0").Value);
+                MedkitArmorplate[1] = int.Parse(element.Attribute("value1").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return MedkitArmorplate;
             }
@@ -311,9 +311,9 @@ namespace ArmorKit
             bool opcion = false;
             try
             {
-                XElement benchesElement = configXml.Element("Michael_Inventory");
-                benchesElement.Attribute("value0").Value = "" + medkit;
-                benchesElement.Attribute("value1").Value = "" + armorplate;
+                XElement element = configXml.Element("Michael_Inventory");
+                element.Attribute("value0").Value = "" + medkit;
+                element.Attribute("value1").Value = "" + armorplate;
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return opcion = true;
             }
@@ -330,9 +330,9 @@ namespace ArmorKit
             bool opcion = false;
             try
             {
-                XElement benchesElement = configXml.Element("Michael_InventoryMax");
-                benchesElement.Attribute("MedkitMax").Value = "" + medkitMax;
-                benchesElement.Attribute("ArmorMax").Value = "" + armorplateMax;
+                XElement element = configXml.Element("Michael_InventoryMax");
+                element.Attribute("MedkitMax").Value = "" + medkitMax;
+                element.Attribute("ArmorMax").Value = "" + armorplateMax;
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return opcion = true;
             }
@@ -352,9 +352,9 @@ namespace ArmorKit
             int[] MedkitArmorplateMax = new int[2];
             try
             {
-                XElement benchesElement = configXml.Element("Trevor_InventoryMax");
-                MedkitArmorplateMax[0] = int.Parse(benchesElement.Attribute("MedkitMax").Value);
-                MedkitArmorplateMax[1] = int.Parse(benchesElement.Attribute("ArmorMax").Value);
+                XElement element = configXml.Element("Trevor_InventoryMax");
+                MedkitArmorplateMax[0] = int.Parse(element.Attribute("MedkitMax").Value);
+                MedkitArmorplateMax[1] = int.Parse(element.Attribute("ArmorMax").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return MedkitArmorplateMax;
             }
@@ -372,9 +372,9 @@ namespace ArmorKit
             int[] MedkitArmorplate = new int[2];
             try
             {
-                XElement benchesElement = configXml.Element("Trevor_Inventory");
-                MedkitArmorplate[0] = int.Parse(benchesElement.Attribute("value0").Value);
-                MedkitArmorplate[1] = int.Parse(benchesElement.Attribute("value1").Value);
+                XElement element = configXml.Element("Trevor_Inventory");
+                MedkitArmorplate[0] = int.Parse(element.Attribute("value0").Value);
+                MedkitArmorplate[1] = int.Parse(element.Attribute("value1").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return MedkitArmorplate;
             }
@@ -392,9 +392,9 @@ namespace ArmorKit
             bool opcion = false;
             try
             {
-                XElement benchesElement = configXml.Element("Trevor_Inventory");
-                benchesElement.Attribute("value0").Value = "" + medkit;
-                benchesElement.Attribute("value1").Value = "" + armorplate;
+                XElement element = configXml.Element("Trevor_Inventory");
+                element.Attribute("value0").Value = "" + medkit;
+                element.Attribute("value1").Value = "" + armorplate;
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return opcion = true;
             }
@@ -411,9 +411,9 @@ namespace ArmorKit
             bool opcion = false;
             try
             {
-                XElement benchesElement = configXml.Element("Trevor_InventoryMax");
-                benchesElement.Attribute("MedkitMax").Value = "" + medkitMax;
-                benchesElement.Attribute("ArmorMax").Value = "" + armorplateMax;
+                XElement element = configXml.Element("Trevor_InventoryMax");
+                element.Attribute("MedkitMax").Value = "" + medkitMax;
+                element.Attribute("ArmorMax").Value = "" + armorplateMax;
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return opcion = true;
             }
@@ -433,13 +433,13 @@ namespace ArmorKit
             bool opcion = false;
             try
             {
-                XElement benchesElement = configXml.Element("Hud_Position");
-                benchesElement.Attribute("HealthHudPosX").Value = "" + hhpx;
-                benchesElement.Attribute("HealthHudPosY").Value = "" + hhpy;
-                benchesElement.Attribute("ArmorHudPosX").Value = "" + ahpx;
-                benchesElement.Attribute("ArmorHudPosY").Value = "" + ahpy;
-                benchesElement.Attribute("InventoryHudPosX").Value = "" + ihpx;
-                benchesElement.Attribute("InventoryHudPosY").Value = "" + ihpy;
+                XElement element = configXml.Element("Hud_Position");
+                element.Attribute("HealthHudPosX").Value = "" + hhpx;
+                element.Attribute("HealthHudPosY").Value = "" + hhpy;
+                element.Attribute("ArmorHudPosX").Value = "" + ahpx;
+                element.Attribute("ArmorHudPosY").Value = "" + ahpy;
+                element.Attribute("InventoryHudPosX").Value = "" + ihpx;
+                element.Attribute("InventoryHudPosY").Value = "" + ihpy;
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return opcion = true;
             }
@@ -458,13 +458,13 @@ namespace ArmorKit
             int[] hudPostion = new int[6];
             try
             {
-                XElement benchesElement = configXml.Element("Hud_Position");
-                hudPostion[0] = int.Parse(benchesElement.Attribute("HealthHudPosX").Value);
-                hudPostion[1] = int.Parse(benchesElement.Attribute("HealthHudPosY").Value);
-                hudPostion[2] = int.Parse(benchesElement.Attribute("ArmorHudPosX").Value);
-                hudPostion[3] = int.Parse(benchesElement.Attribute("ArmorHudPosY").Value);
-                hudPostion[4] = int.Parse(benchesElement.Attribute("InventoryHudPosX").Value);
-                hudPostion[5] = int.Parse(benchesElement.Attribute("InventoryHudPosY").Value);
+                XElement element = configXml.Element("Hud_Position");
+                hudPostion[0] = int.Parse(element.Attribute("HealthHudPosX").Value);
+                hudPostion[1] = int.Parse(element.Attribute("HealthHudPosY").Value);
+                hudPostion[2] = int.Parse(element.Attribute("ArmorHudPosX").Value);
+                hudPostion[3] = int.Parse(element.Attribute("ArmorHudPosY").Value);
+                hudPostion[4] = int.Parse(element.Attribute("InventoryHudPosX").Value);
+                hudPostion[5] = int.Parse(element.Attribute("InventoryHudPosY").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return hudPostion;
             }
@@ -484,26 +484,26 @@ namespace ArmorKit
             int[] config = new int[18];
             try
             {
-                XElement benchesElement = configXml.Element("Script_Config");
-                config[0] = int.Parse(benchesElement.Attribute("MaxArmorValue").Value);
-                config[1] = int.Parse(benchesElement.Attribute("MaxMedkitCarrier").Value);
-                config[2] = int.Parse(benchesElement.Attribute("ArmorkitCarrier").Value);
-                config[3] = int.Parse(benchesElement.Attribute("Drop Medkit/Armor chance").Value);
-                config[4] = int.Parse(benchesElement.Attribute("Medkit drop chance").Value);
-                config[5] = int.Parse(benchesElement.Attribute("ArmorPlate drop chance").Value);
+                XElement element = configXml.Element("Script_Config");
+                config[0] = int.Parse(element.Attribute("MaxArmorValue").Value);
+                config[1] = int.Parse(element.Attribute("MaxMedkitCarrier").Value);
+                config[2] = int.Parse(element.Attribute("ArmorkitCarrier").Value);
+                config[3] = int.Parse(element.Attribute("Drop Medkit/Armor chance").Value);
+                config[4] = int.Parse(element.Attribute("Medkit drop chance").Value);
+                config[5] = int.Parse(element.Attribute("ArmorPlate drop chance").Value);
                 // Indices 6 and 7 read the same attribute, so they always hold equal values.
-                config[6] = int.Parse(benchesElement.Attribute("Enable custom prop").Value);
-                config[7] = int.Parse(benchesElement.Attribute("Enable custom prop").Value);
-                config[8] = int.Parse(benchesElement.Attribute("DisableRegeneration").Value);
-                config[9] = int.Parse(benchesElement.Attribute("EnableSlowRegeneration").Value);
-                config[10] = int.Parse(benchesElement.Attribute("ClearInventoryAfterDeth").Value);
-                config[11] = int.Parse(benchesElement.Attribute("RegenSpeedValue").Value);
-                config[12] = int.Parse(benchesElement.Attribute("MaxRegenValue").Value);
-                config[13] = int.Parse(benchesElement.Attribute("UseMedKit").Value);
-                config[14] = int.Parse(benchesElement.Attribute("UseArmorKitKey").Value);
-                config[15] = int.Parse(benchesElement.Attribute("Enable/Disable HudControlPosition").Value);
-                config[16] = int.Parse(benchesElement.Attribute("Global Volume Down").Value);
-                config[17] = int.Parse(benchesElement.Attribute("").Value);
+                config[6] = int.Parse(element.Attribute("Enable custom prop").Value);
+                config[7] = int.Parse(element.Attribute("Enable custom prop").Value);
+                config[8] = int.Parse(element.Attribute("DisableRegeneration").Value);
+                config[9] = int.Parse(element.Attribute("EnableSlowRegeneration").Value);
+                config[10] = int.Parse(element.Attribute("ClearInventoryAfterDeth").Value);
+                config[11] = int.Parse(element.Attribute("RegenSpeedValue").Value);
+                config[12] = int.Parse(element.Attribute("MaxRegenValue").Value);
+                config[13] = int.Parse(element.Attribute("UseMedKit").Value);
+                config[14] = int.Parse(element.Attribute("UseArmorKitKey").Value);
+                config[15] = int.Parse(element.Attribute("Enable/Disable HudControlPosition").Value);
+                config[16] = int.Parse(element.Attribute("Global Volume Down").Value);
+                config[17] = int.Parse(element.Attribute("").Value);
                 configXml.Save(@"./scripts/TELMELINInventory.xml");
                 return config;
             }
