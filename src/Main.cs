@@ -98,7 +98,7 @@ namespace ArmorKit
         private float p4;
         private float p5;
         private bool KeyAnable;
-        private int GetArmorTear = 0;
+        private int ArmorTier = 0;
         private bool HudPositionEnable = false;
         private int p1 = 0;
         private int p2 = 0;
@@ -417,7 +417,7 @@ namespace ArmorKit
                 if (Game.Player.Character.IsDead && Game.Player.Character.Armor == 0 && InitializeArmor)
                 {
                     InitializeArmor = false;
-                    GetArmorTear = 0;
+                    ArmorTier = 0;
                 }
 
                 // With ClearInventoryAfterDeth set, both counts and both maximums are zeroed and
@@ -667,11 +667,11 @@ namespace ArmorKit
             bool isTear;
             // "Torn" means current armor is below the upper bound of the tier the player earned.
             // Only then can a plate be used, so a plate is never spent on an already full tier.
-            if ((InitializeArmor && Game.Player.Character.Armor < Tier_1 && GetArmorTear == 1) ||
-                (InitializeArmor && Game.Player.Character.Armor < Tier_2 && GetArmorTear == 2) ||
-                (InitializeArmor && Game.Player.Character.Armor < Tier_3 && GetArmorTear == 3) ||
-                (InitializeArmor && Game.Player.Character.Armor < Tier_4 && GetArmorTear == 4) ||
-                (InitializeArmor && Game.Player.Character.Armor < Tier_5 && GetArmorTear == 5))
+            if ((InitializeArmor && Game.Player.Character.Armor < Tier_1 && ArmorTier == 1) ||
+                (InitializeArmor && Game.Player.Character.Armor < Tier_2 && ArmorTier == 2) ||
+                (InitializeArmor && Game.Player.Character.Armor < Tier_3 && ArmorTier == 3) ||
+                (InitializeArmor && Game.Player.Character.Armor < Tier_4 && ArmorTier == 4) ||
+                (InitializeArmor && Game.Player.Character.Armor < Tier_5 && ArmorTier == 5))
                 isTear = true;
             else isTear = false;
 
@@ -887,7 +887,7 @@ namespace ArmorKit
                         // sits in, never beyond the earned tier. With tiers 20/40/60 and earned
                         // tier 3, armor 25 becomes 40 and armor 45 becomes 60. Each successful
                         // lift costs one plate and saves the inventory.
-                        if (InitializeArmor && Game.Player.Character.Armor < Tier_1 && GetArmorTear == 1)
+                        if (InitializeArmor && Game.Player.Character.Armor < Tier_1 && ArmorTier == 1)
                         {
 
                             Game.Player.Character.ArmorFloat = Tier_1;
@@ -896,7 +896,7 @@ namespace ArmorKit
                             HealingAction = 0;
                         }
 
-                        else if (InitializeArmor && Game.Player.Character.Armor < Tier_2 && GetArmorTear == 2)
+                        else if (InitializeArmor && Game.Player.Character.Armor < Tier_2 && ArmorTier == 2)
                         {
 
                             // In tier 2 the upper sub-range uses "<= Tier_2" where the higher
@@ -923,7 +923,7 @@ namespace ArmorKit
 
                             }
                         }
-                        else if (InitializeArmor && Game.Player.Character.Armor < Tier_3 && GetArmorTear == 3)
+                        else if (InitializeArmor && Game.Player.Character.Armor < Tier_3 && ArmorTier == 3)
                         {
 
                             if (inArmor < Tier_1)
@@ -953,7 +953,7 @@ namespace ArmorKit
                                 HealingAction = 0;
                             }
                         }
-                        else if (InitializeArmor && Game.Player.Character.Armor < Tier_4 && GetArmorTear == 4)
+                        else if (InitializeArmor && Game.Player.Character.Armor < Tier_4 && ArmorTier == 4)
                         {
                             if (inArmor < Tier_1)
                             {
@@ -994,7 +994,7 @@ namespace ArmorKit
                                 HealingAction = 0;
                             }
                         }
-                        else if (InitializeArmor && Game.Player.Character.Armor < Tier_5 && GetArmorTear == 5)
+                        else if (InitializeArmor && Game.Player.Character.Armor < Tier_5 && ArmorTier == 5)
                         {
                             if (inArmor < Tier_1)
                             {
@@ -1065,12 +1065,12 @@ namespace ArmorKit
 
 
             //VALIDATION
-            if (!InitializeArmor && Game.Player.Character.Armor != 0 && GetArmorTear == 0)
+            if (!InitializeArmor && Game.Player.Character.Armor != 0 && ArmorTier == 0)
             {
                 // First sight of non-zero armor fixes the plate tier from the current value. Each
                 // tier is the smallest one whose upper bound holds the armor, e.g. armor 50 with
                 // tiers 20/40/60/80/100 gives tier 3. Anything above Tier_4 counts as tier 5.
-                GetArmorTear = (ArmorBuffer <= Tier_1) ? 1 : (ArmorBuffer <= Tier_2) ? 2 : (ArmorBuffer <= Tier_3) ? 3 : (ArmorBuffer <= Tier_4) ? 4 : 5;
+                ArmorTier = (ArmorBuffer <= Tier_1) ? 1 : (ArmorBuffer <= Tier_2) ? 2 : (ArmorBuffer <= Tier_3) ? 3 : (ArmorBuffer <= Tier_4) ? 4 : 5;
 
                 InitializeArmor = true;
             }
@@ -1081,40 +1081,40 @@ namespace ArmorKit
                 // Once set, the tier only ever moves up while armor is non-zero. Losing armor
                 // keeps the highest tier reached, so plates can later restore up to it. Only death
                 // with zero armor clears it.
-                if (InitializeArmor && Game.Player.Character.Armor != 0 && GetArmorTear == 1)
+                if (InitializeArmor && Game.Player.Character.Armor != 0 && ArmorTier == 1)
                 {
-                    if (ArmorBuffer > Tier_1 && ArmorBuffer <= Tier_2) GetArmorTear = 2;
-                    else if (ArmorBuffer > Tier_2 && ArmorBuffer <= Tier_3) GetArmorTear = 3;
-                    else if (ArmorBuffer > Tier_3 && ArmorBuffer <= Tier_4) GetArmorTear = 4;
-                    else if (ArmorBuffer > Tier_4) GetArmorTear = 5;
+                    if (ArmorBuffer > Tier_1 && ArmorBuffer <= Tier_2) ArmorTier = 2;
+                    else if (ArmorBuffer > Tier_2 && ArmorBuffer <= Tier_3) ArmorTier = 3;
+                    else if (ArmorBuffer > Tier_3 && ArmorBuffer <= Tier_4) ArmorTier = 4;
+                    else if (ArmorBuffer > Tier_4) ArmorTier = 5;
                 }
 
-                else if (InitializeArmor && Game.Player.Character.Armor != 0 && GetArmorTear == 2)
+                else if (InitializeArmor && Game.Player.Character.Armor != 0 && ArmorTier == 2)
                 {
-                    if (ArmorBuffer > Tier_2 && ArmorBuffer <= Tier_3) GetArmorTear = 3;
-                    else if (ArmorBuffer > Tier_3 && ArmorBuffer <= Tier_4) GetArmorTear = 4;
-                    else if (ArmorBuffer > Tier_4) GetArmorTear = 5;
+                    if (ArmorBuffer > Tier_2 && ArmorBuffer <= Tier_3) ArmorTier = 3;
+                    else if (ArmorBuffer > Tier_3 && ArmorBuffer <= Tier_4) ArmorTier = 4;
+                    else if (ArmorBuffer > Tier_4) ArmorTier = 5;
                 }
 
-                else if (InitializeArmor && Game.Player.Character.Armor != 0 && GetArmorTear == 3)
+                else if (InitializeArmor && Game.Player.Character.Armor != 0 && ArmorTier == 3)
                 {
-                    if (ArmorBuffer > Tier_3 && ArmorBuffer <= Tier_4) GetArmorTear = 4;
-                    else if (ArmorBuffer > Tier_4) GetArmorTear = 5;
+                    if (ArmorBuffer > Tier_3 && ArmorBuffer <= Tier_4) ArmorTier = 4;
+                    else if (ArmorBuffer > Tier_4) ArmorTier = 5;
                 }
 
-                else if (InitializeArmor && ArmorBuffer > Tier_4 && GetArmorTear == 4)
+                else if (InitializeArmor && ArmorBuffer > Tier_4 && ArmorTier == 4)
                 {
-                    GetArmorTear = 5;
+                    ArmorTier = 5;
                 }
 
 
                 // Maps the kept tier number onto the enum that SpriteArmorBar switches on. Tier 0
                 // gives None, and None draws no segments.
-                armorType = (GetArmorTear == 1) ? bodyArmor.ExtraLight :
-                    (GetArmorTear == 2) ? bodyArmor.Light :
-                    (GetArmorTear == 3) ? bodyArmor.Meddium :
-                    (GetArmorTear == 4) ? bodyArmor.Heavy :
-                    (GetArmorTear == 5) ? bodyArmor.SupperHeavy : bodyArmor.None;
+                armorType = (ArmorTier == 1) ? bodyArmor.ExtraLight :
+                    (ArmorTier == 2) ? bodyArmor.Light :
+                    (ArmorTier == 3) ? bodyArmor.Meddium :
+                    (ArmorTier == 4) ? bodyArmor.Heavy :
+                    (ArmorTier == 5) ? bodyArmor.SupperHeavy : bodyArmor.None;
 
 
                 // The armor frame and the plate counter are drawn only once a tier is known.
