@@ -26,13 +26,13 @@ namespace ArmorKit
         public Inventory()
         {
             NativeItem ExtraMedKitshopitem = new NativeItem("Medkit", "A small bag or case containing medical supplies.", "$200");
-            NativeItem ExtraArmorMedKitshopitem = new NativeItem("ArmorPlate", "Elmon BALLISTIC PLATE STAND ALONE III++ Grade Ceramic Armor Plates are anti-piercing to provide III++ level protection to the soldier.", "$250");
-            NativeItem ExtraMedKitshopitemUpgrage1 = new NativeItem("Ind.Integ.Fight.System lv I", "Maximum carryng 6", "$5k");
-            NativeItem ExtraMedKitshopitemUpgrage2 = new NativeItem("Ind.Integ.Fight.System lv II", "Maximum carryng 8", "$15k");
-            NativeItem ExtraMedKitshopitemUpgrage3 = new NativeItem("Ind.Integ.Fight.System lv III", "Maximum carryng 10", "$20k");
-            NativeItem ExtraMedKitshopitemUpgrageSmall = new NativeItem("Small Med Kit bag", "Maximum carryng 6","$5k");
-            NativeItem ExtraMedKitshopitemUpgrageMedium = new NativeItem("Medium Med Kit bag", "Maximum carryng 8", "$10k");
-            NativeItem ExtraMedKitshopitemUpgrageLarge = new NativeItem("Large Med Kit bag", "Maximum carryng 10", "$15k");
+            NativeItem ExtraArmorPlateshopitem = new NativeItem("ArmorPlate", "Elmon BALLISTIC PLATE STAND ALONE III++ Grade Ceramic Armor Plates are anti-piercing to provide III++ level protection to the soldier.", "$250");
+            NativeItem ExtraArmorPlateshopitemUpgrade1 = new NativeItem("Ind.Integ.Fight.System lv I", "Maximum carryng 6", "$5k");
+            NativeItem ExtraArmorPlateshopitemUpgrade2 = new NativeItem("Ind.Integ.Fight.System lv II", "Maximum carryng 8", "$15k");
+            NativeItem ExtraArmorPlateshopitemUpgrade3 = new NativeItem("Ind.Integ.Fight.System lv III", "Maximum carryng 10", "$20k");
+            NativeItem ExtraMedKitshopitemUpgradeSmall = new NativeItem("Small Med Kit bag", "Maximum carryng 6","$5k");
+            NativeItem ExtraMedKitshopitemUpgradeMedium = new NativeItem("Medium Med Kit bag", "Maximum carryng 8", "$10k");
+            NativeItem ExtraMedKitshopitemUpgradeLarge = new NativeItem("Large Med Kit bag", "Maximum carryng 10", "$15k");
 
             // The texture dictionary and the texture name are the same string; the banner is drawn
             // at 512x128.
@@ -63,16 +63,16 @@ namespace ArmorKit
                     
                     // "Not enough money" shows only when money is short and room remains. Every
                     // other refusal, including being both broke and full, shows the maximum text.
-                    string fit = Game.Player.Money >= 200 || Configuration.MedkitInventary >= Configuration.MedkitInventaryMax ? "~r~You have Maximum Medkits~w~" : "~r~Not enough money~w~" ;
+                    string message = Game.Player.Money >= 200 || Configuration.MedkitInventary >= Configuration.MedkitInventaryMax ? "~r~You have Maximum Medkits~w~" : "~r~Not enough money~w~" ;
                     
-                    GTA.UI.Notification.PostTickerForced(fit, true , true);
+                    GTA.UI.Notification.PostTickerForced(message, true , true);
                 }
 
 
             };
 
-            ShopMenu.Add(ExtraArmorMedKitshopitem);
-            ExtraArmorMedKitshopitem.Activated += (sender, item) =>
+            ShopMenu.Add(ExtraArmorPlateshopitem);
+            ExtraArmorPlateshopitem.Activated += (sender, item) =>
             {
                 // This uses the same money-and-room rule as the medkit, at $250 per plate against
                 // ArmorInventaryMax.
@@ -85,14 +85,14 @@ namespace ArmorKit
                 else
                 {
                     
-                    string fit = Game.Player.Money >= 250 || Configuration.ArmorInventary >= Configuration.ArmorInventaryMax ? "~r~You have Maximum ArmorPlates~w~" : "~r~Not enough money~w~";
+                    string message = Game.Player.Money >= 250 || Configuration.ArmorInventary >= Configuration.ArmorInventaryMax ? "~r~You have Maximum ArmorPlates~w~" : "~r~Not enough money~w~";
 
-                    GTA.UI.Notification.PostTickerForced(fit, true, true);
+                    GTA.UI.Notification.PostTickerForced(message, true, true);
                 }
             };
 
-            ShopMenu.Add(ExtraMedKitshopitemUpgrageSmall);
-            ExtraMedKitshopitemUpgrageSmall.Activated += (sender, item) =>
+            ShopMenu.Add(ExtraMedKitshopitemUpgradeSmall);
+            ExtraMedKitshopitemUpgradeSmall.Activated += (sender, item) =>
             {
                
                 // Bag upgrades set the cap to a fixed value instead of adding to it. A purchase is
@@ -110,14 +110,14 @@ namespace ArmorKit
                 {
                     
                     // The slots text shows unless money is short and the cap is still below 6.
-                    string mat = Game.Player.Money >= 5000 || Configuration.MedkitInventaryMax >= 6 ? "~r~You have 6 slots for Medkit~w~" : "~r~Not enough money~w~";
+                    string message = Game.Player.Money >= 5000 || Configuration.MedkitInventaryMax >= 6 ? "~r~You have 6 slots for Medkit~w~" : "~r~Not enough money~w~";
                     
-                    GTA.UI.Notification.PostTickerForced(mat, true , true);
+                    GTA.UI.Notification.PostTickerForced(message, true , true);
                 }
             };
 
-            ShopMenu.Add(ExtraMedKitshopitemUpgrageMedium);
-            ExtraMedKitshopitemUpgrageMedium.Activated += (sender, item) =>
+            ShopMenu.Add(ExtraMedKitshopitemUpgradeMedium);
+            ExtraMedKitshopitemUpgradeMedium.Activated += (sender, item) =>
             {
                 // A cap of 6 or below can move straight to 8 for $10000 without buying the small
                 // bag first.
@@ -130,14 +130,14 @@ namespace ArmorKit
                 else
                 {
                   
-                    string mat = Game.Player.Money >= 10000 || Configuration.MedkitInventaryMax >= 8 ? "~r~You have 8 slots for Medkit~w~" : "~r~Not enough money~w~";
+                    string message = Game.Player.Money >= 10000 || Configuration.MedkitInventaryMax >= 8 ? "~r~You have 8 slots for Medkit~w~" : "~r~Not enough money~w~";
                     
-                    GTA.UI.Notification.PostTickerForced(mat, true ,  true);
+                    GTA.UI.Notification.PostTickerForced(message, true ,  true);
                 }
             };
 
-            ShopMenu.Add(ExtraMedKitshopitemUpgrageLarge);
-            ExtraMedKitshopitemUpgrageLarge.Activated += (sender, item) =>
+            ShopMenu.Add(ExtraMedKitshopitemUpgradeLarge);
+            ExtraMedKitshopitemUpgradeLarge.Activated += (sender, item) =>
             {
                 // Once the cap is 10, all three bag items refuse.
                 if (Game.Player.Money >= 15000 && Configuration.MedkitInventaryMax < 10)
@@ -149,17 +149,17 @@ namespace ArmorKit
                 else
                 {
                     
-                    string mat = Game.Player.Money >= 15000 || Configuration.MedkitInventaryMax >= 10 ? "~r~You have 10 slots for Medkit~w~" : "~r~Not enough money~w~";
+                    string message = Game.Player.Money >= 15000 || Configuration.MedkitInventaryMax >= 10 ? "~r~You have 10 slots for Medkit~w~" : "~r~Not enough money~w~";
                    
-                    GTA.UI.Notification.PostTickerForced(mat, true , true);
+                    GTA.UI.Notification.PostTickerForced(message, true , true);
                 }
             };
 
 
             // Armor tiers follow the bag pattern against ArmorInventaryMax, with fixed targets 6,
             // 8 and 10 at $5000, $10000 and $15000.
-            ShopMenu.Add(ExtraMedKitshopitemUpgrage1);
-            ExtraMedKitshopitemUpgrage1.Activated += (sender, item) =>
+            ShopMenu.Add(ExtraArmorPlateshopitemUpgrade1);
+            ExtraArmorPlateshopitemUpgrade1.Activated += (sender, item) =>
             {
                 // The price charged is 5000, matching the "$5k" label.
                 if (Game.Player.Money >= 5000 && Configuration.ArmorInventaryMax < 6)
@@ -171,14 +171,14 @@ namespace ArmorKit
                 else
                 {
                     
-                    string fit = Game.Player.Money >= 5000 || Configuration.ArmorInventaryMax >= 6 ? "~r~You allrady have 6 slots for ArmorPlates~w~" : "~r~Not enough money~w~" ;
+                    string message = Game.Player.Money >= 5000 || Configuration.ArmorInventaryMax >= 6 ? "~r~You allrady have 6 slots for ArmorPlates~w~" : "~r~Not enough money~w~" ;
                     
-                    GTA.UI.Notification.PostTickerForced(fit, true , true);
+                    GTA.UI.Notification.PostTickerForced(message, true , true);
                 }
             };
 
-            ShopMenu.Add(ExtraMedKitshopitemUpgrage2);
-            ExtraMedKitshopitemUpgrage2.Activated += (sender, item) =>
+            ShopMenu.Add(ExtraArmorPlateshopitemUpgrade2);
+            ExtraArmorPlateshopitemUpgrade2.Activated += (sender, item) =>
             {
                 // The charge is 10000, while the label for this item reads "$15k".
                 if (Game.Player.Money >= 10000 && Configuration.ArmorInventaryMax < 8)
@@ -190,14 +190,14 @@ namespace ArmorKit
                 else
                 {
                     
-                    string fit = Game.Player.Money >= 10000 || Configuration.ArmorInventaryMax >= 8 ? "~r~You allrady have 8 slots for ArmorPlates~w~" : "~r~Not enough money~w~";
+                    string message = Game.Player.Money >= 10000 || Configuration.ArmorInventaryMax >= 8 ? "~r~You allrady have 8 slots for ArmorPlates~w~" : "~r~Not enough money~w~";
                     
-                    GTA.UI.Notification.PostTickerForced(fit, true , true);
+                    GTA.UI.Notification.PostTickerForced(message, true , true);
                 }
             };
 
-            ShopMenu.Add(ExtraMedKitshopitemUpgrage3);
-            ExtraMedKitshopitemUpgrage3.Activated += (sender, item) =>
+            ShopMenu.Add(ExtraArmorPlateshopitemUpgrade3);
+            ExtraArmorPlateshopitemUpgrade3.Activated += (sender, item) =>
             {
                 // The charge is 15000, while the label for this item reads "$20k".
                 if (Game.Player.Money >= 15000 && Configuration.ArmorInventaryMax < 10)
@@ -209,9 +209,9 @@ namespace ArmorKit
                 else
                 {
                    
-                    string fit = Game.Player.Money >= 15000 || Configuration.ArmorInventaryMax >= 10 ? "~r~You allrady have 10 slots for ArmorPlates~w~" : "~r~Not enough money~w~";
+                    string message = Game.Player.Money >= 15000 || Configuration.ArmorInventaryMax >= 10 ? "~r~You allrady have 10 slots for ArmorPlates~w~" : "~r~Not enough money~w~";
                     
-                    GTA.UI.Notification.PostTickerForced(fit, true , true);
+                    GTA.UI.Notification.PostTickerForced(message, true , true);
                 }
             };
 
