@@ -265,7 +265,6 @@ namespace ArmorKit
         {
             Model model = Game.Player.Character.Model;
             bool isPlayer = model == PedHash.Michael || model == PedHash.Franklin || model == PedHash.Trevor;
-            string dictionary = (model == PedHash.Michael) ? "michael_normal" : ((model == PedHash.Franklin) ? "franklin_normal" : ((model == PedHash.Trevor) ? "trevor_normal" : null));
             // Stamina values from 90 up to 99, while running or sprinting on foot, play a warning
             // line. IsAmbientSpeechPlaying keeps the line from restarting each frame.
             if (Game.Player.RemainingSprintStamina >= 90f && Game.Player.RemainingSprintStamina < 99f && this.StaminaZero == 0 && Game.Player.Character.IsOnFoot && (Game.Player.Character.IsRunning || Game.Player.Character.IsSprinting) && !Game.Player.Character.IsAmbientSpeechPlaying)
@@ -1860,7 +1859,7 @@ namespace ArmorKit
 			// chances at 1. DropChance is raised to at least 1.
 			if (array[0] <= 100)
 			{
-				Configuration.MaxArmorValue = (float)array[0];
+				Configuration.MaxArmorValue = array[0];
 			}
 			else
 			{
@@ -1944,10 +1943,7 @@ namespace ArmorKit
         /// </summary>
         private void initializeInventoryAll()
         {
-            var playerChar = Game.Player.Character;
-            Model model = playerChar.Model;
-            // isPlayer is computed here but not read.
-            bool isPlayer = model == PedHash.Michael || model == PedHash.Franklin || model == PedHash.Trevor;
+            Model model = Game.Player.Character.Model;
             if (model == PedHash.Franklin && initialize != 1)
             {
                 this.Franklin_initializeInventory();
@@ -1979,9 +1975,7 @@ namespace ArmorKit
         /// </summary>
         public static void saveInventoryAll()
         {
-            var playerChar = Game.Player.Character;
-            Model model = playerChar.Model;
-            bool isPlayer = model == PedHash.Michael || model == PedHash.Franklin || model == PedHash.Trevor;
+            Model model = Game.Player.Character.Model;
             if (model == PedHash.Michael) { Main.xml.Michael_saveInventory(Configuration.MedkitInventary, Configuration.ArmorInventary); }
             if (model == PedHash.Franklin) { Main.xml.Franklin_saveInventory(Configuration.MedkitInventary, Configuration.ArmorInventary); }
             if (model == PedHash.Trevor) { Main.xml.Trevor_saveInventory(Configuration.MedkitInventary, Configuration.ArmorInventary); }
@@ -1989,9 +1983,7 @@ namespace ArmorKit
         }
         public static void saveInventoryMaxAll()
         {
-            var playerChar = Game.Player.Character;
-            Model model = playerChar.Model;
-            bool isPlayer = model == PedHash.Michael || model == PedHash.Franklin || model == PedHash.Trevor;
+            Model model = Game.Player.Character.Model;
             if (model == PedHash.Michael) { Main.xml.Michael_saveInventoryMax(Configuration.MedkitInventaryMax, Configuration.ArmorInventaryMax); }
             if (model == PedHash.Franklin) { Main.xml.Franklin_saveInventoryMax(Configuration.MedkitInventaryMax, Configuration.ArmorInventaryMax); }
             if (model == PedHash.Trevor) { Main.xml.Trevor_saveInventoryMax(Configuration.MedkitInventaryMax, Configuration.ArmorInventaryMax); }
@@ -2004,8 +1996,7 @@ namespace ArmorKit
         /// </summary>
         public static void ArmorSoundEffects(string fileLoc)
         {
-            bool exists = File.Exists(fileLoc);
-            if (exists)
+            if (File.Exists(fileLoc))
             {
                 var soundScalling = Utilits.IsFollowPedCamViewMode(Utilits.ViewMode.FIRST_PERSON) ? 40.0f : 10.0f;
                 Main.WavereaderDown = new WaveFileReader(fileLoc);

@@ -250,7 +250,7 @@ namespace ArmorKit
                 {
                     // The camera starts at the gameplay camera's own position, rotation and field
                     // of view, so switching to it causes no visible jump.
-                    cam = World.CreateCamera(GameplayCamera.GetOffsetPosition(new Vector3(0f, 0f, 0f)), GameplayCamera.Rotation, GameplayCamera.FieldOfView);
+                    cam = World.CreateCamera(GameplayCamera.GetOffsetPosition(Vector3.Zero), GameplayCamera.Rotation, GameplayCamera.FieldOfView);
                     World.RenderingCamera = cam;
                     GamplayCamOffset = true;
                 }
@@ -347,7 +347,7 @@ namespace ArmorKit
                     return;
                 }
                 boneindex = boneIndex;
-                boneattachment.SelectedItem = (int)boneindex;
+                boneattachment.SelectedItem = boneindex;
                 if (prop != null)//attaching
                     prop.AttachTo(GTA.Game.Player.Character.Bones[(Bone)boneindex], new Vector3(pposx, pposy, pposz), new Vector3(rrotx, rroty, rrotz), true, false, false, false, (EulerRotationOrder)rrotorder, true, false);
                 else Notification.Show("~r~Error~w~: Prop not Exist.");
@@ -784,8 +784,7 @@ namespace ArmorKit
                         // Vector3.Lerp here blends from the walking position to the running one.
                         // The factor is elapsed seconds scaled by Game.TimeScale over the 3 the
                         // blend lasts, so it runs from 0 to 1; for example, 1500 ms gives 0.5.
-                        var cs = Vector3.Lerp(stop, run, (Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale / 3f);
-                        cam.Position = cs;
+                        cam.Position = Vector3.Lerp(stop, run, (Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale / 3f);
                         // The blend ends once elapsed seconds scaled by Game.TimeScale reach 3. At
                         // a time scale of 0.5, that takes 6 real seconds.
                         if ((Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale >= 3f)
@@ -801,8 +800,7 @@ namespace ArmorKit
                     case 3:
                         // This is the reverse blend, from the running position back to the walking
                         // one. It uses the same seconds-based factor as state 2.
-                        var ct = Vector3.Lerp(run, stop, (Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale / 3f);
-                        cam.Position = ct;
+                        cam.Position = Vector3.Lerp(run, stop, (Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale / 3f);
                         if ((Environment.TickCount - lerpTime) / 10000f * 10f * Game.TimeScale >= 3f)
                         {
                             cam.Position = Game.Player.Character.GetOffsetPosition(new Vector3(gcposx, gcposy, gcposz));
@@ -994,13 +992,11 @@ namespace ArmorKit
 
                     // The index selects a rotation order label from 0 (XYZ) to 5 (ZYX). The field
                     // starts at 2, which shows YXZ.
-                    string di = rrotorder == 0 ? "XYZ":
-                                rrotorder == 1 ? "XZY":
-                                rrotorder == 2 ? "YXZ":
-                                rrotorder == 3 ? "YZX":
-                                rrotorder == 4 ? "ZXY":"ZYX";
-                    
-                    rotorder.Title = di;
+                    rotorder.Title = rrotorder == 0 ? "XYZ":
+                                     rrotorder == 1 ? "XZY":
+                                     rrotorder == 2 ? "YXZ":
+                                     rrotorder == 3 ? "YZX":
+                                     rrotorder == 4 ? "ZXY":"ZYX";
                     rotorder.SelectedItem = rrotorder;
 
                     // Rotation order uses JustPressed instead of the timer gate, so each key press

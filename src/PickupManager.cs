@@ -95,7 +95,7 @@ namespace ArmorKit
             {
                 Prop prop = kv.Key;
                 int val = kv.Value;
-                if ((Entity)prop != null && prop.Exists())
+                if (prop != null && prop.Exists())
                 {
 
                     if (val == 1) //Medkit
@@ -154,7 +154,6 @@ namespace ArmorKit
         public void CREATE_MedKit_PICKUP(Ped enemyped)
         {
             Vector3 prop_position = enemyped.Position.Around(Utilits.rndFLOAT(0.4f, 1.3f));
-            Vector3 prop_rotation = enemyped.Rotation;
 
             Model propmodel = new Model("prop_ld_health_pack");
             // Blocks this script until the model loads, yielding a frame each time round.
@@ -176,7 +175,6 @@ namespace ArmorKit
 
 
             Vector3 prop_position = enemyped.Position.Around(Utilits.rndFLOAT(0.4f, 1.3f));
-            Vector3 prop_rotation = enemyped.Rotation;
 
             Model propmodel = new Model(type);
             // A model that does not load within the timeout, such as a custom plate that is not
